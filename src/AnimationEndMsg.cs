@@ -1,0 +1,27 @@
+using UnityEngine;
+
+// 动画结束消息
+public class AnimationEndMsg : SMComponent
+{
+	public string m_strEventName;
+
+	public bool m_bDisActive = false;
+	/// <summary>
+	/// Hiding the object and sending the event both happen only when m_bDisActive is set.
+	/// </summary>
+	void OnAnimationEnd()
+	{
+		if (m_bDisActive)
+		{	
+			this.gameObject.SetActive(false);
+
+			sendMsg();
+		}
+	}
+
+	void sendMsg()
+	{
+		TriggerEvent tempEvent = new TriggerEvent(m_strEventName, 0, 0);
+		Singleton<T_EventMgr>.Instance.dispatchEvent(tempEvent);
+	}
+}
