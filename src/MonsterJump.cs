@@ -1,13 +1,12 @@
 using UnityEngine;
 using AI;
 using AI.Generic;
-using AI.Composites;
-using AI.Conditions;
+using AI.CompositeNode;
+using AI.ConditionNode;
 using AI.Actions;
 using AI.Context;
 
 
-using BehaviourNode = AI.Generic.Behaviour<AI.Context.BTContext>;	// BT Node
 using UnityEngine.UI;
 
 /// <summary>

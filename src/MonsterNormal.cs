@@ -1,12 +1,11 @@
 using UnityEngine;
 using AI;
 using AI.Generic;
-using AI.Composites;
-using AI.Conditions;
+using AI.CompositeNode;
+using AI.ConditionNode;
 using AI.Actions;
 using AI.Context;
 
-using BehaviourNode = AI.Generic.Behaviour<AI.Context.BTContext>;	//	行為樹
 
 /// <summary>
 /// Walking enemy driven by a behaviour tree; it can be stomped once per stay on ground and kills a

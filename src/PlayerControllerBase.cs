@@ -425,8 +425,8 @@ public class PlayerControllerBase : MonoBehaviour
             Vector3 pos = m_GroundCheck.position;
             // On a bridge only one point is tested, 0.09 below the GroundCheck, or above it when
             // m_fPlayerSignal is negative.
-            Collider2D[] colliders = Physics2D.OverlapPointAll(new Vector2(pos.x, pos.y - m_fPlayerSignal * 0.09f), m_WhatIsGround);
-            foreach (Collider2D colli in colliders)
+            Collider2D[] bridgeColliders = Physics2D.OverlapPointAll(new Vector2(pos.x, pos.y - m_fPlayerSignal * 0.09f), m_WhatIsGround);
+            foreach (Collider2D colli in bridgeColliders)
             {
                 if (!colli.isTrigger)
                 {

@@ -235,7 +235,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
         if (Singleton<T_ConfigMgr>.Instance.GetLevelInfoByID(ID, ref curLevel))
         {
             string curLevelTips = string.Empty;
-            if (Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(curLevel.TipsID, ref curLevelTips))
+            if (Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(curLevel.TipsID, out curLevelTips))
             {
                 m_strCurLevelTips = curLevelTips;
             }

@@ -105,7 +105,7 @@ public class T_PlatformSDKMgr : Singleton<T_PlatformSDKMgr>
                 }
             case ePlatformSDKType.E_PLATFORM_STEAM:
                 {
-                    Singleton<T_RailMgr>.Instance.UpdatePlayerStats(curLevel, curDeathCnt, timeLasting);
+                    Singleton<T_SteamMgr>.Instance.UpdatePlayerStats(curLevel, curDeathCnt, timeLasting);
                     break;
                 }
             default:

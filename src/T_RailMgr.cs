@@ -312,7 +312,7 @@ public class T_RailMgr : Singleton<T_RailMgr>
         if (!m_bAchievementReceived)
             return;
         AchievementInfo info = new AchievementInfo();
-        if (Singleton<T_ConfigMgr>.Instance.GetAchievementByID(id, ref info))
+        if (Singleton<T_ConfigMgr>.Instance.GetAchievementByID(id, out info))
         {
             bool isAchieved = false;
             if (CheckAchievementHasAchievedByID(id, ref isAchieved))
@@ -339,7 +339,7 @@ public class T_RailMgr : Singleton<T_RailMgr>
     public bool CheckAchievementHasAchievedByID(int id, ref bool isAchieved)
     {
         AchievementInfo info = new AchievementInfo();
-        if (Singleton<T_ConfigMgr>.Instance.GetAchievementByID(id, ref info) && info.Name != null && info.Name != string.Empty)
+        if (Singleton<T_ConfigMgr>.Instance.GetAchievementByID(id, out info) && info.Name != null && info.Name != string.Empty)
         {
             ERailResult result = rail_player_achievement.HasAchieved(info.Name, ref isAchieved);
             if (result == ERailResult.kSuccess)
@@ -357,7 +357,7 @@ public class T_RailMgr : Singleton<T_RailMgr>
         if (!m_bAchievementReceived)
             return;
         AchievementInfo info = new AchievementInfo();
-        if (Singleton<T_ConfigMgr>.Instance.GetAchievementByID(id, ref info) && info.Name != null && info.Name != string.Empty)
+        if (Singleton<T_ConfigMgr>.Instance.GetAchievementByID(id, out info) && info.Name != null && info.Name != string.Empty)
         {
             ERailResult result = rail_player_achievement.AsyncTriggerAchievementProgress(info.Name, curValue, maxValue, rail_player_name);
             if (result == ERailResult.kSuccess)

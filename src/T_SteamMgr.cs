@@ -205,7 +205,7 @@ public class T_SteamMgr : Singleton<T_SteamMgr> {
 	{
 		bool ret = false;
 		switch (type) {
-		case eAchievementTriggerType.E_TYPE_BED:
+		case eAchievementTriggerType.E_ACHIEVEMENT_TRIGGER_BED:
 			ret = SteamUserStats.GetStat(T_AchievementMgr.STATS_TRIGGER_BED_CNT, out curValue);
 			break;
 		default:

@@ -1,0 +1,9 @@
+// 触发成就的子类型 (配置中的 SubType); CNT 表示不计成就
+public enum eAchievementTriggerType
+{
+	E_ACHIEVEMENT_TRIGGER_BEAR = 0,
+	E_ACHIEVEMENT_TRIGGER_BED = 1,
+	E_ACHIEVEMENT_TRIGGER_BOOK = 2,
+	E_ACHIEVEMENT_TRIGGER_MIRROR = 3,
+	E_ACHIEVEMENT_TRIGGER_CNT = 4,
+}

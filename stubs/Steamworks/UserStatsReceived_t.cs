@@ -1,0 +1,10 @@
+// Stand-in for Steamworks.NET's UserStatsReceived_t callback (Steamworks), posted by
+// SteamUserStats.RequestCurrentStats.
+namespace Steamworks
+{
+	public struct UserStatsReceived_t
+	{
+		public ulong m_nGameID;
+		public EResult m_eResult;
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (UnityEngine.Light): a light's settings as plain state.
+namespace UnityEngine
+{
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+		public float range = 10f;
+		public Color color = Color.white;
+	}
+}

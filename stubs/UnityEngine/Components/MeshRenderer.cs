@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine (UnityEngine.MeshRenderer): a renderer of a mesh.
+namespace UnityEngine
+{
+	public class MeshRenderer : Renderer
+	{
+	}
+}
