@@ -27,7 +27,7 @@ public class T_ConfigMgr : Singleton<T_ConfigMgr>
 
 	private string						m_strLanguage = "CHN";
 	private Dictionary<int, string>		m_mapCurWords;
-	private DataInfo					m_SaveData;		// 当前存档 (首次保存时从文件读取)
+	private DataInfo					m_SaveData;		// 当前存档 (首次使用时从文件读取)
 
 	void Awake()
 	{
@@ -50,21 +50,18 @@ public class T_ConfigMgr : Singleton<T_ConfigMgr>
 		// 逗号分隔的列表, 空项跳过
 		m_LevelList = new List<int>();
 		m_MistList = new string[0];
-		if (gameCfg != null)
+		if (gameCfg.LevelList != null)
 		{
-			if (gameCfg.LevelList != null)
+			foreach (string id in gameCfg.LevelList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				foreach (string id in gameCfg.LevelList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-				{
-					m_LevelList.Add(int.Parse(id));
-				}
-			}
-			if (gameCfg.MistList != null)
-			{
-				m_MistList = gameCfg.MistList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				m_LevelList.Add(int.Parse(id));
 			}
 		}
-		m_stGameCfg = gameCfg != null ? gameCfg : new GameInfo();
+		if (gameCfg.MistList != null)
+		{
+			m_MistList = gameCfg.MistList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+		}
+		m_stGameCfg = gameCfg;
 	}
 
 	/// <summary>

@@ -65,25 +65,28 @@ public class T_GameMgr : Singleton<T_GameMgr>
 	// 闪屏结束后开始游戏: 存档的关卡, 没有存档则为默认关卡
 	public void StartGame()
 	{
+		// LoadLevelBySaveData leaves the id as it is when there is no save.
 		int levelID = T_ConfigMgr.m_stGameCfg.DefaultLevelID;
-		if (!T_PlatformSDKMgr.LoadLevelBySaveData(ref levelID))
-		{
-			levelID = T_ConfigMgr.m_stGameCfg.DefaultLevelID;
-		}
+		T_PlatformSDKMgr.LoadLevelBySaveData(ref levelID);
 		LoadLevelByID(levelID);
 	}
 
 	public void LoadLevelByID(int id)
 	{
+		GameObject oldLevel = T_LevelMgr.m_levelInst;
 		Singleton<T_LevelMgr>.Instance.DestroyLevel();
-		StartCoroutine(InitLevelNextFrame(id));
+		StartCoroutine(InitLevelWhenDestroyed(oldLevel, id));
 	}
 
-	// Destroy takes effect at the end of the frame, so the new level is built a frame later, once
-	// the old one is gone (its doors and spawn points are found by name).
-	IEnumerator InitLevelNextFrame(int id)
+	// Destroy takes effect at the end of the frame, so the new level is built once the old one is
+	// gone (the new level's doors and canvas are found by name).
+	IEnumerator InitLevelWhenDestroyed(GameObject oldLevel, int id)
 	{
 		yield return null;
+		while (oldLevel != null)
+		{
+			yield return null;
+		}
 
 		m_iCurLevelID = id;
 		SetLightParam();
