@@ -883,6 +883,12 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
             m_cameraFollowInst = null;
         }
 
+        if (m_cameraPerspective != null)
+        {
+            Destroy(m_cameraPerspective);
+            m_cameraPerspective = null;
+        }
+
         if (m_levelInst != null)
         {
             Destroy(m_levelInst);
