@@ -193,13 +193,15 @@ public static partial class GamePrefabs
 	public const string MonsterTreesPath = "AI/MonsterTrees";
 
 	// A walking monster (tree "MonsterSmall"): layer "Monster", CircleCollider2D, stops at walls of
-	// the player's ground layers.
+	// the player's ground layers; a child "Head" holds the trigger a role stomping on it enters
+	// (the physics engine tells the body, which carries the Rigidbody2D, too).
 	public static GameObject BuildMonsterNormal()
 	{
 		using (UnityHost.AssetScope())
 		{
 			DeclareLayers();
 			GameObject go = MonsterBody("MonsterNormal");
+			Box(Node("Head", go, 0f, 0.6f), 0.8f, 0.2f, true);
 			MonsterNormal monster = go.AddComponent<MonsterNormal>();
 			monster.text = Resources.Load<TextAsset>(MonsterTreesPath);
 			monster.m_strBehaviourName = "MonsterSmall";

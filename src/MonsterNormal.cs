@@ -109,6 +109,14 @@ public class MonsterNormal : BTContext {
 		return m_bTrampling;
 	}
 
+	void OnTriggerEnter2D(Collider2D other) {
+		// 頭上的觸發器：角色踩上來（碰撞體在角色的子物體上，記下角色本身）
+		if(T_UtilityMgr.isRole(other.gameObject.tag) && other.transform.parent) {
+			m_target = other.transform.parent.gameObject;
+			m_bTargetOnTop = true;
+		}
+	}
+
 	void OnCollisionEnter2D(Collision2D other){
 
 		// Collision callbacks can still arrive on a disabled component, so it is ignored until
