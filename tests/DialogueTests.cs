@@ -1,0 +1,185 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+// Job 12: dialogue (LevelTriggerForDrama, LevelTriggerObjByKey, UICinematic*, UITips*);
+// job 13: the full-screen drama and tips that open a level.
+public class DialogueTests : GameScene
+{
+	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<Collider2D>(); }
+	static Transform Level(string path) { return T_LevelMgr.m_levelInst.transform.Find(path); }
+	static UIBaseController Panel(string name) { return Singleton<T_UIMgr>.Instance.GetPanel(name); }
+	static string Words(int id) { string s; Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(id, out s); return s; }
+
+	static string Caption()
+	{
+		UIBaseController panel = Panel("Cinematic");
+		return panel == null ? null : panel.transform.Find("Words").GetComponent<Text>().text;
+	}
+
+	static bool WaitFor(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / UnityHost.FrameTime && !done(); i++)
+			Frames();
+		return done();
+	}
+
+	// Input reaches the player: holding Horizontal gives it a speed.
+	static bool Walks()
+	{
+		Rigidbody2D body = T_LevelMgr.m_playerInst.GetComponent<Rigidbody2D>();
+		CrossPlatformInputManager.SetAxis("Horizontal", 1f);
+		Frames(3);
+		float speed = Mathf.Abs(body.velocity.x);
+		CrossPlatformInputManager.SetAxis("Horizontal", 0f);
+		Frames(3);
+		return speed > 0f;
+	}
+
+	static bool SoundEventsOn()
+	{
+		int count = AkSoundEngine.Posted.Count;
+		Singleton<T_SoundMgr>.Instance.playSoundEventByName("Play_probe");
+		return AkSoundEngine.Posted.Count > count;
+	}
+
+	static void Talk(GameObject npc)
+	{
+		npc.SendMessage("OnTriggerExit2D", Player());
+		npc.SendMessage("OnTriggerEnter2D", Player());
+	}
+
+	[Fact]
+	public void NpcTalkShowsLinesInTurnThenReachesItsTargets()
+	{
+		StartAtLevel(20000);
+		GameObject npc = Level("NPC").gameObject;
+		GameObject shown = new GameObject("Shown");
+		shown.SetActive(false);
+		GameObject target = new GameObject("Target");
+		target.AddComponent<SwitchTarget>().m_target = shown;
+		npc.GetComponent<LevelTriggerForDrama>().m_triggerTargets = new Transform[] { target.transform };
+		Assert.False(T_LevelMgr.m_shadowInst.activeSelf);
+
+		// section 1 (LockInput): 6001, then 6002, then the end event
+		npc.SendMessage("OnTriggerEnter2D", Player());
+		Assert.True(WaitFor(() => Caption() == Words(6001), 2f));
+		Assert.False(Walks());
+		Assert.True(WaitFor(() => Caption() == Words(6002), 4f));
+		Assert.False(T_LevelMgr.m_shadowInst.activeSelf);
+		Assert.True(WaitFor(() => Caption() == null, 5f));
+		Assert.True(Walks());
+		Assert.True(T_LevelMgr.m_shadowInst.activeSelf);		// Lv20000 on EVENT_NPC_TALK_END
+		Assert.True(Level("DoorShadow").gameObject.activeSelf);
+		Assert.True(shown.activeSelf);
+		Assert.False(Singleton<T_AchievementMgr>.Instance.IsUnlockedAchievement(10));
+
+		// section 2 needs the lamp (item 1): without it section 1 plays again
+		Talk(npc);
+		Assert.True(WaitFor(() => Caption() == Words(6001), 2f));
+		Assert.True(WaitFor(() => Caption() == null, 8f));
+		Singleton<T_ItemMgr>.Instance.onGetItem(1);
+		Talk(npc);
+		Assert.True(WaitFor(() => Caption() == Words(6003), 2f));
+		Assert.True(WaitFor(() => Caption() == Words(6004), 4f));
+		Assert.True(WaitFor(() => Caption() == null, 5f));
+		// the end of a section 2 is the NPC achievement
+		Assert.True(Singleton<T_AchievementMgr>.Instance.IsUnlockedAchievement(10));
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void LeavingInterruptsTheTalkAndItsSectionPlaysAgain()
+	{
+		StartAtLevel(20000);
+		Singleton<T_ItemMgr>.Instance.onGetItem(1);
+		GameObject npc = Level("NPC").gameObject;
+		npc.SendMessage("OnTriggerEnter2D", Player());
+		Assert.True(WaitFor(() => Caption() == Words(6001), 2f));
+		npc.SendMessage("OnTriggerExit2D", Player());
+		// the line on screen ends, the interrupt line follows, then the panel closes without the end event
+		Assert.True(WaitFor(() => Caption() == Words(6099), 4f));
+		Assert.True(WaitFor(() => Caption() == null, 5f));
+		Assert.False(T_LevelMgr.m_shadowInst.activeSelf);
+
+		npc.SendMessage("OnTriggerEnter2D", Player());
+		Assert.True(WaitFor(() => Caption() != null && Caption() != string.Empty, 2f));
+		Assert.Equal(Words(6001), Caption());
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void KeyTipFollowsItsObjectAndTriggerPlaysTheSections()
+	{
+		StartAtLevel(20501);
+		Transform talk = Level("TalkNPC");
+		Transform tips = Panel("Tips").transform;
+		Assert.Equal(0, tips.childCount);
+
+		talk.SendMessage("OnTriggerEnter2D", Player());
+		Assert.Equal(1, tips.childCount);
+		Transform tip = tips.GetChild(0);
+		Assert.Equal("Trigger", tip.GetComponent<Text>().text);
+		Vector3 before = tip.position;
+		talk.position += new Vector3(2f, 0f, 0f);
+		Frames();
+		Assert.True(tip.position.x > before.x + 0.1f);
+
+		Press("Trigger");
+		Assert.True(WaitFor(() => Caption() == Words(6005), 2f));
+		Assert.True(WaitFor(() => Caption() == null, 5f));
+		Press("Trigger");
+		Assert.True(WaitFor(() => Caption() == Words(6006), 2f));
+
+		talk.SendMessage("OnTriggerExit2D", Player());
+		Frames();
+		Assert.Equal(0, tips.childCount);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void OpeningDramaClosesOnAKeyAfterItsMinimumTime()
+	{
+		StartAtLevel();
+		Transform drama = Panel("FullScreenDrama").transform;
+		Assert.Equal(Words(2001), drama.Find("Title").GetComponent<Text>().text);
+		Assert.Equal(Words(2002), drama.Find("Content").GetComponent<Text>().text);
+		Assert.False(drama.Find("TipsText").gameObject.activeSelf);
+		Assert.False(Walks());
+		Assert.False(SoundEventsOn());
+
+		// a key before the minimum time (3 s) does nothing
+		Press("Jump");
+		Seconds(2f);
+		Assert.Equal(1f, drama.GetComponent<CanvasGroup>().alpha);
+		Seconds(1f);
+		Assert.True(drama.Find("TipsText").gameObject.activeSelf);
+		Press("Jump");
+		Seconds(0.5f);
+		Assert.InRange(drama.GetComponent<CanvasGroup>().alpha, 0.01f, 0.99f);
+		Seconds(0.6f);
+		Assert.Null(Panel("FullScreenDrama"));
+		Assert.True(Walks());
+		Assert.True(SoundEventsOn());
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void OpeningTipsCloseAfterTheirFade()
+	{
+		StartAtLevel(11000);
+		Transform tips = Panel("FullScreenTips").transform;
+		Assert.Equal(Words(2101), tips.Find("TipsContent").GetComponent<Text>().text);
+		Assert.False(Walks());
+		Assert.False(SoundEventsOn());
+		Seconds(3.2f);
+		Assert.NotNull(Panel("FullScreenTips"));
+		Seconds(0.5f);
+		Assert.Null(Panel("FullScreenTips"));
+		Assert.True(Walks());
+		Assert.True(SoundEventsOn());
+		AssertNoErrors();
+	}
+}
