@@ -79,6 +79,8 @@ public static class Program
 		List<string> stats = new List<string> {
 			T_AchievementMgr.STATS_DEATH_CNT_FALL, T_AchievementMgr.STATS_DEATH_CNT_TRAP, T_AchievementMgr.STATS_DEATH_CNT_MONSTER,
 			T_AchievementMgr.STATS_DEATH_CNT_ALL, T_AchievementMgr.STATS_TRIGGER_BED_CNT, T_AchievementMgr.STATS_MAX_LEVEL };
+		// the per-level min/max records default to -1 (no record yet), the rest to 0
+		int counters = stats.Count;
 		foreach (LevelInfo level in Singleton<T_ConfigMgr>.Instance.getCurLevelListInfos())
 		{
 			stats.Add(T_AchievementMgr.STATS_DEATH_CNT_MIN + level.ID);
@@ -86,10 +88,11 @@ public static class Program
 			stats.Add(T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + level.ID);
 			stats.Add(T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + level.ID);
 		}
-		foreach (string stat in stats)
+		for (int i = 0; i < stats.Count; i++)
 		{
-			if (platform == ePlatformSDKType.E_PLATFORM_STEAM) Steamworks.SteamBackend.DefineStat(stat, 0);
-			else RailSDK.RailStub.DefineStat(stat, 0);
+			int value = i < counters ? 0 : -1;
+			if (platform == ePlatformSDKType.E_PLATFORM_STEAM) Steamworks.SteamBackend.DefineStat(stats[i], value);
+			else RailSDK.RailStub.DefineStat(stats[i], value);
 		}
 		foreach (AchievementInfo info in Singleton<T_ConfigMgr>.Instance.GetAchievementCfgs())
 		{
