@@ -72,6 +72,12 @@ public class FlowTests : GameScene
 		Assert.Equal(mgr.getPrespectiveFOV(), T_LevelMgr.m_cameraPerspective.GetComponent<Camera>().fieldOfView);
 		Assert.False(HudPart("LightUI"));
 		Assert.Equal(20000, Singleton<T_ConfigMgr>.Instance.GetSaveDataByFile().m_iCurLevelID);
+
+		// leaving it takes its camera away: the next level has the scene camera alone
+		GameObject perspective = T_LevelMgr.m_cameraPerspective;
+		LoadLevel(20500);
+		Assert.True(perspective == null);
+		Assert.True(mainCamera.activeSelf);
 		AssertNoErrors();
 	}
 

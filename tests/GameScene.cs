@@ -16,9 +16,6 @@ public abstract class GameScene : IDisposable
 
 	protected GameScene()
 	{
-		// A T_RailMgr left from an earlier test shuts the Rail client down in its finalizer.
-		GC.Collect();
-		GC.WaitForPendingFinalizers();
 		UnityHost.Reset();
 		AkSoundEngine.HostReset();
 		Steamworks.SteamBackend.Reset();
@@ -31,6 +28,10 @@ public abstract class GameScene : IDisposable
 	public virtual void Dispose()
 	{
 		Console.SetOut(m_console);
+		// The game shuts the Rail client down in T_RailMgr's finalizer, whenever the GC runs it:
+		// not in the middle of a later test.
+		foreach (T_RailMgr rail in UnityEngine.Object.FindObjectsOfType<T_RailMgr>())
+			GC.SuppressFinalize(rail);
 		UnityHost.Reset();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
 	}
