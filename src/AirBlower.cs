@@ -22,8 +22,8 @@ public class AirBlower : MonoBehaviour
 			{
 				m_bAlreadyTriggered = true;
 				
-				Rigidbody2D body2d = other.gameObject.GetComponent<Rigidbody2D>();
-				PlayerControllerBase playerCtl = other.GetComponent<PlayerControllerBase>();
+				Rigidbody2D body2d = other.GetComponentInParent<Rigidbody2D>();
+				PlayerControllerBase playerCtl = other.GetComponentInParent<PlayerControllerBase>();
 				
 				if (body2d != null && playerCtl != null)
 				{
