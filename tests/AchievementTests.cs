@@ -9,7 +9,6 @@ public class AchievementTests : GameScene
 {
 	static T_AchievementMgr Achievements { get { return Singleton<T_AchievementMgr>.Instance; } }
 	static DataInfo Save() { return Singleton<T_ConfigMgr>.Instance.GetSaveDataByFile(); }
-	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<Collider2D>(); }
 
 	// The unlocked ids as saved.
 	static int[] Saved()
@@ -26,8 +25,8 @@ public class AchievementTests : GameScene
 	static void Fall()
 	{
 		GameObject field = T_LevelMgr.m_levelInst.transform.Find("DeadFieldPlayer").gameObject;
-		field.SendMessage("OnTriggerEnter2D", Player());
-		field.SendMessage("OnTriggerExit2D", Player());
+		field.SendMessage("OnTriggerEnter2D", PlayerCollider());
+		field.SendMessage("OnTriggerExit2D", PlayerCollider());
 		Seconds(4f);
 	}
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +10,6 @@ public class CameraSoundTests : GameScene
 		Assert.True((expected - actual).magnitude < 0.05f, expected + " != " + actual);
 	}
 
-	static int Posted(string name) { return AkSoundEngine.Posted.Count(n => n == name); }
 	static bool Playing(string name) { return AkSoundEngine.Playing.ContainsValue(name); }
 
 	[Fact]

@@ -17,16 +17,6 @@ public class DeathTests : GameScene
 		Frames(2);
 	}
 
-	static Collider2D Col(GameObject role)
-	{
-		return role.transform.Find("PosAndScale").GetComponent<BoxCollider2D>();
-	}
-
-	static GameObject Piece(string name)
-	{
-		return T_LevelMgr.m_levelInst.transform.Find(name).gameObject;
-	}
-
 	// A level piece added to the level: trigger or solid box.
 	static GameObject AddPiece(string name, bool trigger)
 	{
@@ -74,7 +64,7 @@ public class DeathTests : GameScene
 		Vector3 fall = new Vector3(3f, -11f, 0f);
 		m_player.transform.position = fall;
 		m_shadow.transform.position += Vector3.right * 2f;
-		Piece("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", Col(m_player));
+		LevelPart("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", RoleCollider(m_player));
 		Frames(1);
 
 		Assert.False(m_player.activeSelf);
@@ -95,7 +85,7 @@ public class DeathTests : GameScene
 
 		// the dead field was reset with the level (no exit came): a new fall counts, the corpse replays
 		m_player.transform.position = fall;
-		Piece("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", Col(m_player));
+		LevelPart("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", RoleCollider(m_player));
 		Frames(1);
 		Assert.Equal(2, Deaths());
 		WaitRespawn();
@@ -112,10 +102,10 @@ public class DeathTests : GameScene
 		GameObject trap = AddPiece("Trap", true);
 		trap.AddComponent<TrapNormal>();
 		Frames(1);
-		trap.SendMessage("OnTriggerEnter2D", Col(m_player));
+		trap.SendMessage("OnTriggerEnter2D", RoleCollider(m_player));
 		Seconds(0.5f);
 		Vector3 shadowPos = m_shadow.transform.position;
-		trap.SendMessage("OnTriggerEnter2D", Col(m_shadow));
+		trap.SendMessage("OnTriggerEnter2D", RoleCollider(m_shadow));
 		Frames(1);
 
 		Assert.False(m_shadow.activeSelf);
@@ -127,7 +117,7 @@ public class DeathTests : GameScene
 
 		WaitRespawn();
 		AssertBackAtSpawn();
-		trap.SendMessage("OnTriggerEnter2D", Col(m_shadow));
+		trap.SendMessage("OnTriggerEnter2D", RoleCollider(m_shadow));
 		Frames(1);
 		Assert.Equal(2, Deaths());
 		Assert.Equal(1, Markers().childCount);
@@ -142,16 +132,16 @@ public class DeathTests : GameScene
 	public void DeathsCountByCause()
 	{
 		LoadSunLevel();
-		Piece("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", Col(m_shadow));
+		LevelPart("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", RoleCollider(m_shadow));
 		Frames(1);
 		Assert.True(m_shadow.activeSelf);
 		Assert.Equal(0, Deaths());
-		Piece("DeadFieldShadow").SendMessage("OnTriggerEnter2D", Col(m_shadow));
+		LevelPart("DeadFieldShadow").SendMessage("OnTriggerEnter2D", RoleCollider(m_shadow));
 		WaitRespawn();
 
 		GameObject monster = Object.Instantiate(GamePrefabs.BuildMonsterNormal());
 		Frames(1);
-		monster.SendMessage("OnCollisionEnter2D", new Collision2D(Col(m_player), monster.GetComponent<Collider2D>()));
+		monster.SendMessage("OnCollisionEnter2D", new Collision2D(RoleCollider(m_player), monster.GetComponent<Collider2D>()));
 		WaitRespawn();
 
 		GameObject platform = AddPiece("TrapPlatform", false);
@@ -160,7 +150,7 @@ public class DeathTests : GameScene
 		SMPlatformTrap trap = platform.AddComponent<SMPlatformTrap>();
 		trap.m_TrapSprite = GamePrefabs.BlankSprite("Trap");
 		Frames(1);
-		platform.SendMessage("OnCollisionEnter2D", new Collision2D(Col(m_player), platform.GetComponent<Collider2D>()));
+		platform.SendMessage("OnCollisionEnter2D", new Collision2D(RoleCollider(m_player), platform.GetComponent<Collider2D>()));
 		Frames(1);
 		Assert.Same(trap.m_TrapSprite, sprite.sprite);
 		Assert.True(m_player.activeSelf);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
@@ -8,22 +7,10 @@ using Xunit;
 // job 13: the full-screen drama and tips that open a level.
 public class DialogueTests : GameScene
 {
-	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<Collider2D>(); }
-	static Transform Level(string path) { return T_LevelMgr.m_levelInst.transform.Find(path); }
-	static UIBaseController Panel(string name) { return Singleton<T_UIMgr>.Instance.GetPanel(name); }
-	static string Words(int id) { string s; Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(id, out s); return s; }
-
 	static string Caption()
 	{
 		UIBaseController panel = Panel("Cinematic");
 		return panel == null ? null : panel.transform.Find("Words").GetComponent<Text>().text;
-	}
-
-	static bool WaitFor(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds / UnityHost.FrameTime && !done(); i++)
-			Frames();
-		return done();
 	}
 
 	// Input reaches the player: holding Horizontal gives it a speed.
@@ -47,15 +34,15 @@ public class DialogueTests : GameScene
 
 	static void Talk(GameObject npc)
 	{
-		npc.SendMessage("OnTriggerExit2D", Player());
-		npc.SendMessage("OnTriggerEnter2D", Player());
+		npc.SendMessage("OnTriggerExit2D", PlayerCollider());
+		npc.SendMessage("OnTriggerEnter2D", PlayerCollider());
 	}
 
 	[Fact]
 	public void NpcTalkShowsLinesInTurnThenReachesItsTargets()
 	{
 		StartAtLevel(20000);
-		GameObject npc = Level("NPC").gameObject;
+		GameObject npc = LevelPart("NPC");
 		GameObject shown = new GameObject("Shown");
 		shown.SetActive(false);
 		GameObject target = new GameObject("Target");
@@ -64,7 +51,7 @@ public class DialogueTests : GameScene
 		Assert.False(T_LevelMgr.m_shadowInst.activeSelf);
 
 		// section 1 (LockInput): 6001, then 6002, then the end event
-		npc.SendMessage("OnTriggerEnter2D", Player());
+		npc.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.True(WaitFor(() => Caption() == Words(6001), 2f));
 		Assert.False(Walks());
 		Assert.True(WaitFor(() => Caption() == Words(6002), 4f));
@@ -72,7 +59,7 @@ public class DialogueTests : GameScene
 		Assert.True(WaitFor(() => Caption() == null, 5f));
 		Assert.True(Walks());
 		Assert.True(T_LevelMgr.m_shadowInst.activeSelf);		// Lv20000 on EVENT_NPC_TALK_END
-		Assert.True(Level("DoorShadow").gameObject.activeSelf);
+		Assert.True(LevelPart("DoorShadow").activeSelf);
 		Assert.True(shown.activeSelf);
 		Assert.False(Singleton<T_AchievementMgr>.Instance.IsUnlockedAchievement(10));
 
@@ -95,16 +82,16 @@ public class DialogueTests : GameScene
 	{
 		StartAtLevel(20000);
 		Singleton<T_ItemMgr>.Instance.onGetItem(1);
-		GameObject npc = Level("NPC").gameObject;
-		npc.SendMessage("OnTriggerEnter2D", Player());
+		GameObject npc = LevelPart("NPC");
+		npc.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.True(WaitFor(() => Caption() == Words(6001), 2f));
-		npc.SendMessage("OnTriggerExit2D", Player());
+		npc.SendMessage("OnTriggerExit2D", PlayerCollider());
 		// the line on screen ends, the interrupt line follows, then the panel closes without the end event
 		Assert.True(WaitFor(() => Caption() == Words(6099), 4f));
 		Assert.True(WaitFor(() => Caption() == null, 5f));
 		Assert.False(T_LevelMgr.m_shadowInst.activeSelf);
 
-		npc.SendMessage("OnTriggerEnter2D", Player());
+		npc.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.True(WaitFor(() => Caption() != null && Caption() != string.Empty, 2f));
 		Assert.Equal(Words(6001), Caption());
 		AssertNoErrors();
@@ -114,11 +101,11 @@ public class DialogueTests : GameScene
 	public void KeyTipFollowsItsObjectAndTriggerPlaysTheSections()
 	{
 		StartAtLevel(20501);
-		Transform talk = Level("TalkNPC");
+		Transform talk = LevelPart("TalkNPC").transform;
 		Transform tips = Panel("Tips").transform;
 		Assert.Equal(0, tips.childCount);
 
-		talk.SendMessage("OnTriggerEnter2D", Player());
+		talk.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.Equal(1, tips.childCount);
 		Transform tip = tips.GetChild(0);
 		Assert.Equal("Trigger", tip.GetComponent<Text>().text);
@@ -133,7 +120,7 @@ public class DialogueTests : GameScene
 		Press("Trigger");
 		Assert.True(WaitFor(() => Caption() == Words(6006), 2f));
 
-		talk.SendMessage("OnTriggerExit2D", Player());
+		talk.SendMessage("OnTriggerExit2D", PlayerCollider());
 		Frames();
 		Assert.Equal(0, tips.childCount);
 		AssertNoErrors();

@@ -1,30 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
 public class FlowTests : GameScene
 {
-	static Collider2D Col(GameObject role)
-	{
-		return role.GetComponentInChildren<Collider2D>();
-	}
-
 	static bool HudPart(string name)
 	{
 		return Singleton<T_UIMgr>.Instance.GetPanel("Hud").transform.Find(name).gameObject.activeSelf;
-	}
-
-	static Transform LevelChild(string name)
-	{
-		return T_LevelMgr.m_levelInst.transform.Find(name);
-	}
-
-	static string Words(int id)
-	{
-		string words;
-		Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(id, out words);
-		return words;
 	}
 
 	// Job 2: each camera mode, the roles at their spawn points, the HUD for the level, the opening
@@ -41,8 +23,8 @@ public class FlowTests : GameScene
 
 		// 11000: shadow, fog, opening tips
 		LoadLevel(11000);
-		Assert.Equal(LevelChild("PlayerRespawnPoint").position, T_LevelMgr.m_playerInst.transform.position);
-		Assert.Equal(LevelChild("ShadowRespawnPoint").position, T_LevelMgr.m_shadowInst.transform.position);
+		Assert.Equal(LevelPart("PlayerRespawnPoint").transform.position, T_LevelMgr.m_playerInst.transform.position);
+		Assert.Equal(LevelPart("ShadowRespawnPoint").transform.position, T_LevelMgr.m_shadowInst.transform.position);
 		Assert.True(mainCamera.activeSelf);
 		Assert.True(T_LevelMgr.m_fogInst != null);
 		Assert.True(HudPart("MaskRate"));
@@ -88,14 +70,6 @@ public class FlowTests : GameScene
 		Assert.True(T_LevelMgr.m_playerInst.activeSelf);
 	}
 
-	static float SpeedWithInput()
-	{
-		CrossPlatformInputManager.SetAxis("Horizontal", 1f);
-		Frames(3);
-		CrossPlatformInputManager.SetAxis("Horizontal", 0f);
-		return T_LevelMgr.m_playerInst.GetComponent<Rigidbody2D>().velocity.x;
-	}
-
 	// Job 6: the lamp shows the doors; both roles in their doors end the level: door effect, all
 	// death markers, input locked, the next level after 2.5 s, the level's stats saved.
 	[Fact]
@@ -104,27 +78,27 @@ public class FlowTests : GameScene
 		StartAtLevel(11000);
 		PlayerDies();
 		PlayerDies();
-		Assert.Equal(1, LevelChild("DeathSignalRoot").childCount);
-		Assert.True(SpeedWithInput() > 0f);
+		Assert.Equal(1, LevelPart("DeathSignalRoot").transform.childCount);
+		Assert.True(PlayerSpeedWithInput() > 0f);
 
 		GameObject doorPlayer = T_LevelMgr.m_doorPlayer;
 		GameObject doorShadow = T_LevelMgr.m_doorShadow;
 		Assert.False(doorPlayer.activeSelf);
-		LevelChild("TriggerLight").gameObject.SendMessage("OnTriggerEnter2D", Col(T_LevelMgr.m_playerInst));
+		LevelPart("TriggerLight").SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Press("Trigger", 2);
 		Assert.True(doorPlayer.activeSelf);
 		Assert.True(doorShadow.activeSelf);
 		Assert.False(doorPlayer.transform.Find("active").gameObject.activeSelf);
 
-		doorPlayer.SendMessage("OnTriggerEnter2D", Col(T_LevelMgr.m_playerInst));
+		doorPlayer.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames(2);
 		Assert.False(doorPlayer.transform.Find("active").gameObject.activeSelf);
-		doorShadow.SendMessage("OnTriggerEnter2D", Col(T_LevelMgr.m_shadowInst));
+		doorShadow.SendMessage("OnTriggerEnter2D", RoleCollider(T_LevelMgr.m_shadowInst));
 		Frames();
 		Assert.True(doorPlayer.transform.Find("active").gameObject.activeSelf);
 		Assert.True(doorShadow.transform.Find("active").gameObject.activeSelf);
-		Assert.Equal(2, LevelChild("DeathSignalRoot").childCount);
-		Assert.Equal(0f, SpeedWithInput());
+		Assert.Equal(2, LevelPart("DeathSignalRoot").transform.childCount);
+		Assert.Equal(0f, PlayerSpeedWithInput());
 
 		Seconds(2.3f);
 		Assert.Equal(11000, Singleton<T_GameMgr>.Instance.getCurLevelID());

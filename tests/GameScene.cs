@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
@@ -81,6 +82,66 @@ public abstract class GameScene : IDisposable
 		CrossPlatformInputManager.SetButtonDown(button);
 		Frames(frames);
 		CrossPlatformInputManager.SetButtonUp(button);
+	}
+
+	// Frames until `done` or `seconds` have passed; whether `done` came.
+	protected static bool WaitFor(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / UnityHost.FrameTime && !done(); i++)
+			Frames();
+		return done();
+	}
+
+	// The player's x velocity after Horizontal is held for three frames (read as it is let go).
+	protected static float PlayerSpeedWithInput()
+	{
+		CrossPlatformInputManager.SetAxis("Horizontal", 1f);
+		Frames(3);
+		CrossPlatformInputManager.SetAxis("Horizontal", 0f);
+		return T_LevelMgr.m_playerInst.GetComponent<Rigidbody2D>().velocity.x;
+	}
+
+	// A role's collider (the BoxCollider2D on its PosAndScale); null while the role is inactive.
+	protected static Collider2D RoleCollider(GameObject role)
+	{
+		return role.GetComponentInChildren<Collider2D>();
+	}
+
+	protected static Collider2D PlayerCollider()
+	{
+		return RoleCollider(T_LevelMgr.m_playerInst);
+	}
+
+	// An object of the current level, by name or path below the level.
+	protected static GameObject LevelPart(string path)
+	{
+		return T_LevelMgr.m_levelInst.transform.Find(path).gameObject;
+	}
+
+	// A new empty object in the current level at (x, y).
+	protected static GameObject NewLevelPiece(string name, float x = 0f, float y = 0f)
+	{
+		return GamePrefabs.Node(name, T_LevelMgr.m_levelInst, x, y);
+	}
+
+	// The shown UI panel `name`, or null.
+	protected static UIBaseController Panel(string name)
+	{
+		return Singleton<T_UIMgr>.Instance.GetPanel(name);
+	}
+
+	// Localized words of the current language; the id must be in the table.
+	protected static string Words(int id)
+	{
+		string words;
+		Assert.True(Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(id, out words));
+		return words;
+	}
+
+	// How many times the sound event `name` has been posted.
+	protected static int Posted(string name)
+	{
+		return AkSoundEngine.Posted.Count(n => n == name);
 	}
 
 	// Scripts that throw are logged and the frame goes on, as in Unity: a test checks the log.

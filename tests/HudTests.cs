@@ -14,8 +14,6 @@ public class HudTests : GameScene
 
 	static Transform Hud(string path) { return Singleton<T_UIMgr>.Instance.GetPanel("Hud").transform.Find(path); }
 	static string HudText(string path) { return Hud(path).GetComponent<Text>().text; }
-	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<Collider2D>(); }
-	static string Words(int id) { string s; Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(id, out s); return s; }
 
 	[Fact]
 	public void HudShowsLightsFogRateDeathsAndStarBar()
@@ -27,10 +25,10 @@ public class HudTests : GameScene
 		Assert.Equal("0", HudText("MaskRate/DeathValueTxt"));
 		Assert.False(Hud("StarBar").gameObject.activeSelf);
 
-		T_LevelMgr.m_levelInst.transform.Find("TriggerLight").SendMessage("OnTriggerEnter2D", Player());
+		T_LevelMgr.m_levelInst.transform.Find("TriggerLight").SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames(2);
 		Assert.Equal("1/1", HudText("LightUI/LightTxt"));
-		T_LevelMgr.m_levelInst.transform.Find("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", Player());
+		T_LevelMgr.m_levelInst.transform.Find("DeadFieldPlayer").SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames();
 		Assert.Equal("1", HudText("MaskRate/DeathValueTxt"));
 

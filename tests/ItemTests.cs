@@ -4,9 +4,7 @@ using Xunit;
 public class ItemTests : GameScene
 {
 	static T_ItemMgr Bag { get { return Singleton<T_ItemMgr>.Instance; } }
-	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<BoxCollider2D>(); }
-	static GameObject Piece(string name) { return GamePrefabs.Node(name, T_LevelMgr.m_levelInst); }
-	static Collider2D Rock() { return GamePrefabs.Box(Piece("Rock"), 1f, 1f, false); }
+	static Collider2D Rock() { return GamePrefabs.Box(NewLevelPiece("Rock"), 1f, 1f, false); }
 
 	// Level 11000's Lamp (TriggleCollection item 1, InitItemState): picked up once, saved, and
 	// hidden when the level loads again.
@@ -35,7 +33,7 @@ public class ItemTests : GameScene
 	public void CollectItemGrantsOnEachRoleTouchAndFiresItsTarget()
 	{
 		StartAtLevel(20500);
-		GameObject go = Piece("Pickup");
+		GameObject go = NewLevelPiece("Pickup");
 		SpriteRenderer sprite = GamePrefabs.AddSprite(go);
 		go.AddComponent<SMAlphaFade>();
 		go.AddComponent<FadeDisappear>().m_fFadeTime = 1f;
@@ -49,8 +47,8 @@ public class ItemTests : GameScene
 		Assert.False(Bag.isItemEnough(2, 1));
 		Assert.Equal(1f, sprite.color.a);
 
-		go.SendMessage("OnTriggerEnter2D", Player());
-		go.SendMessage("OnTriggerEnter2D", Player());
+		go.SendMessage("OnTriggerEnter2D", PlayerCollider());
+		go.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.True(Bag.isItemEnough(2, 4));
 		Seconds(0.5f);
 		Assert.InRange(sprite.color.a, 0.4f, 0.6f);
@@ -74,8 +72,8 @@ public class ItemTests : GameScene
 
 		Bag.onGetItem(1);
 		key.SendMessage("OnTriggerEnter2D", Rock());
-		stars.SendMessage("OnTriggerEnter2D", Player());
-		stars.SendMessage("OnTriggerEnter2D", Player());
+		stars.SendMessage("OnTriggerEnter2D", PlayerCollider());
+		stars.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.True(Bag.isItemEnough(3, 1));
 		Assert.True(Bag.isItemEnough(2, 1));
 		Assert.False(Bag.isItemEnough(2, 2));
@@ -85,7 +83,7 @@ public class ItemTests : GameScene
 	// Awake reads the item id, so the field is set while the object is inactive, as a prefab has it.
 	static GameObject Giver(int id)
 	{
-		GameObject go = Piece("Give" + id);
+		GameObject go = NewLevelPiece("Give" + id);
 		go.SetActive(false);
 		go.AddComponent<LevelTriggerGetItem>().m_iGetItemID = id;
 		go.SetActive(true);

@@ -9,9 +9,6 @@ public class LevelTriggerTests : GameScene
 {
 	class Probe : MonoBehaviour { public int n; void onTrigger() { n++; } }
 
-	static Collider2D Col(GameObject role) { return role.transform.Find("PosAndScale").GetComponent<Collider2D>(); }
-	static GameObject Part(string path) { return T_LevelMgr.m_levelInst.transform.Find(path).gameObject; }
-
 	static Collider2D Role(string tag)
 	{
 		GameObject go = new GameObject(tag);
@@ -87,17 +84,17 @@ public class LevelTriggerTests : GameScene
 	public void InAndOutTriggerLightsTheEyeOnceAndCountsEachPass()
 	{
 		StartAtLevel(20000);
-		Collider2D player = Col(T_LevelMgr.m_playerInst);
+		Collider2D player = PlayerCollider();
 		T_AchievementMgr ach = Singleton<T_AchievementMgr>.Instance;
-		GameObject eye = Part("EyeTrigger");
+		GameObject eye = LevelPart("EyeTrigger");
 		eye.SendMessage("OnTriggerEnter2D", player);
-		Assert.True(Part("MiddleClip/SpotLight").activeSelf && Part("BGLight").activeSelf && Part("Particle").activeSelf);
-		Assert.False(Part("BGDark").activeSelf);
+		Assert.True(LevelPart("MiddleClip/SpotLight").activeSelf && LevelPart("BGLight").activeSelf && LevelPart("Particle").activeSelf);
+		Assert.False(LevelPart("BGDark").activeSelf);
 		Assert.True(ach.IsUnlockedAchievement(14));
 		eye.SendMessage("OnTriggerExit2D", player);
-		Part("BGLight").SetActive(false);
+		LevelPart("BGLight").SetActive(false);
 		eye.SendMessage("OnTriggerEnter2D", player);
-		Assert.False(Part("BGLight").activeSelf);
+		Assert.False(LevelPart("BGLight").activeSelf);
 
 		// Bed (3 passes): a second enter before the exit is the same pass.
 		LevelTriggerInAndOut bed = GamePrefabs.Node("Bed", T_LevelMgr.m_levelInst).AddComponent<LevelTriggerInAndOut>();
@@ -144,14 +141,14 @@ public class LevelTriggerTests : GameScene
 		GameObject effect = player.transform.Find("PosAndScale/ChangeDirection").gameObject;
 		LevelTriggerTurnTo turn = GamePrefabs.Node("TurnTo", T_LevelMgr.m_levelInst).AddComponent<LevelTriggerTurnTo>();
 		turn.m_fTouchCD = 1f;
-		turn.SendMessage("OnTriggerEnter2D", Col(player));
+		turn.SendMessage("OnTriggerEnter2D", RoleCollider(player));
 		Assert.True(effect.activeSelf);
 		Assert.True(player.transform.localScale.x < 0f);
 		Seconds(0.5f);
-		turn.SendMessage("OnTriggerEnter2D", Col(player));
+		turn.SendMessage("OnTriggerEnter2D", RoleCollider(player));
 		Assert.True(effect.activeSelf);
 		Seconds(0.6f);
-		turn.SendMessage("OnTriggerEnter2D", Col(player));
+		turn.SendMessage("OnTriggerEnter2D", RoleCollider(player));
 		Assert.False(effect.activeSelf);
 		Assert.True(player.transform.localScale.x > 0f);
 		AssertNoErrors();
@@ -166,7 +163,7 @@ public class LevelTriggerTests : GameScene
 		Text text = Array.Find(T_LevelMgr.m_canvas.GetComponentsInChildren<Text>(true), t => t.name == "SpecialThanks");
 		thanks.SendMessage("OnTriggerEnter2D", Role("Untagged"));
 		Assert.False(text.gameObject.activeSelf);
-		thanks.SendMessage("OnTriggerEnter2D", Col(T_LevelMgr.m_shadowInst));
+		thanks.SendMessage("OnTriggerEnter2D", RoleCollider(T_LevelMgr.m_shadowInst));
 		Assert.True(text.gameObject.activeSelf);
 		string words;
 		Singleton<T_ConfigMgr>.Instance.GetLocalizedWordsByID(4002, out words);

@@ -5,28 +5,26 @@ using Xunit;
 
 public class LightFogTests : GameScene
 {
-	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<BoxCollider2D>(); }
-	static GameObject Lamp() { return T_LevelMgr.m_levelInst.transform.Find("TriggerLight").gameObject; }
 	static string Hud(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
 	[Fact]
 	public void HeldTriggerLightsTheLampAndOpensTheDoors()
 	{
 		StartAtLevel(11000);
-		GameObject lamp = Lamp();
+		GameObject lamp = LevelPart("TriggerLight");
 		Light light = lamp.GetComponentInChildren<Light>();
 		Assert.Equal("0/1", Hud("LightTxt"));
 		Assert.False(T_LevelMgr.m_doorPlayer.activeSelf);
 
-		lamp.SendMessage("OnTriggerEnter2D", Player());
+		lamp.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames(3);
 		Assert.False(light.enabled);
-		lamp.SendMessage("OnTriggerExit2D", Player());
+		lamp.SendMessage("OnTriggerExit2D", PlayerCollider());
 		// Trigger held before the role comes in still lights it.
 		CrossPlatformInputManager.SetButtonDown("Trigger");
 		Frames(3);
 		Assert.False(light.enabled);
-		lamp.SendMessage("OnTriggerEnter2D", Player());
+		lamp.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames();
 		CrossPlatformInputManager.SetButtonUp("Trigger");
 		Assert.True(light.enabled);
@@ -43,23 +41,23 @@ public class LightFogTests : GameScene
 	public void AutoLampWaitsForItsItemAndCountsOnce()
 	{
 		StartAtLevel();
-		GameObject lamp = Lamp();
+		GameObject lamp = LevelPart("TriggerLight");
 		lamp.GetComponent<TriggerLight>().m_iNeedItemID = 3;
 		Light light = lamp.GetComponentInChildren<Light>();
 
-		lamp.SendMessage("OnTriggerEnter2D", Player());
+		lamp.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames(2);
 		Assert.False(light.enabled);
-		lamp.SendMessage("OnTriggerExit2D", Player());
+		lamp.SendMessage("OnTriggerExit2D", PlayerCollider());
 		Singleton<T_ItemMgr>.Instance.onGetItem(3);
 		Frames(2);
 		Assert.False(light.enabled);
 
-		lamp.SendMessage("OnTriggerStay2D", Player());
+		lamp.SendMessage("OnTriggerStay2D", PlayerCollider());
 		Frames();
 		Assert.True(light.enabled);
-		lamp.SendMessage("OnTriggerExit2D", Player());
-		lamp.SendMessage("OnTriggerEnter2D", Player());
+		lamp.SendMessage("OnTriggerExit2D", PlayerCollider());
+		lamp.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames(2);
 		Assert.Equal("1/1", Hud("LightTxt"));
 		AssertNoErrors();

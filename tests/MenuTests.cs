@@ -6,19 +6,6 @@ using Xunit;
 
 public class MenuTests : GameScene
 {
-	static UIBaseController Panel(string name)
-	{
-		return Singleton<T_UIMgr>.Instance.GetPanel(name);
-	}
-
-	static float Speed()
-	{
-		CrossPlatformInputManager.SetAxis("Horizontal", 1f);
-		Frames(3);
-		CrossPlatformInputManager.SetAxis("Horizontal", 0f);
-		return T_LevelMgr.m_playerInst.GetComponent<Rigidbody2D>().velocity.x;
-	}
-
 	// Job 9: Esc opens and closes the pause menu (time stopped, input locked); continue, level
 	// select and back, exit (the platform's stats flushed, then quit). Esc does nothing while an
 	// opening drama shows.
@@ -33,7 +20,7 @@ public class MenuTests : GameScene
 		Press("Esc", 2);
 		Assert.NotNull(Panel("PanelMain"));
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(0f, Speed());
+		Assert.Equal(0f, PlayerSpeedWithInput());
 		Press("Esc", 2);
 		Assert.Null(Panel("PanelMain"));
 		Assert.Equal(1f, Time.timeScale);
@@ -42,7 +29,7 @@ public class MenuTests : GameScene
 		Press("Submit", 2);	// continue
 		Assert.Null(Panel("PanelMain"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(Speed() > 0f);
+		Assert.True(PlayerSpeedWithInput() > 0f);
 
 		Press("Esc", 2);
 		Press("Right", 2);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class MonsterTests : GameScene
 {
-	static Collider2D RoleCollider()
-	{
-		return T_LevelMgr.m_playerInst.GetComponentInChildren<BoxCollider2D>();
-	}
-
 	static BoxCollider2D Solid(string name, Vector3 pos, float w, float h)
 	{
 		GameObject go = new GameObject(name);
@@ -58,7 +53,7 @@ public class MonsterTests : GameScene
 
 		// the role lands in its head trigger: stomp, one star, then it walks on
 		Assert.False(PoolManager.Pools.ContainsKey("SpawnStar"));
-		monster.SendMessage("OnTriggerEnter2D", RoleCollider());
+		monster.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Frames(5);
 		Assert.True(ai.isTargetInTrampling());
 		Assert.Equal(0f, body.velocity.x);
@@ -69,7 +64,7 @@ public class MonsterTests : GameScene
 		Assert.Equal(-1.5f, body.velocity.x);
 		Assert.Single(Spawned("SpawnStar"));
 
-		monster.SendMessage("OnCollisionEnter2D", new Collision2D(RoleCollider(), own));
+		monster.SendMessage("OnCollisionEnter2D", new Collision2D(PlayerCollider(), own));
 		Assert.False(T_LevelMgr.m_playerInst.activeSelf);
 		AssertNoErrors();
 	}
@@ -154,7 +149,7 @@ public class MonsterTests : GameScene
 		Assert.True(box.enabled);
 
 		Assert.False(Singleton<T_ItemMgr>.Instance.isItemEnough(2, 1));
-		star.SendMessage("OnTriggerEnter2D", RoleCollider());
+		star.SendMessage("OnTriggerEnter2D", PlayerCollider());
 		Assert.True(Singleton<T_ItemMgr>.Instance.isItemEnough(2, 1));
 		Assert.False(star.gameObject.activeSelf);
 		Assert.Empty(Spawned("SpawnStar"));

@@ -15,7 +15,6 @@ public class PlatformPieceTests : GameScene
 		void FixedUpdate() { to.SendMessage("OnTriggerStay2D", with); }
 	}
 
-	static Collider2D Col(GameObject role) { return role.transform.Find("PosAndScale").GetComponent<Collider2D>(); }
 	static float Alpha(GameObject go) { return go.GetComponent<SpriteRenderer>().color.a; }
 	static void Hit(GameObject go, Collider2D c, string msg = "OnCollisionEnter2D") { go.SendMessage(msg, new Collision2D(c)); }
 
@@ -28,7 +27,7 @@ public class PlatformPieceTests : GameScene
 
 	static GameObject Piece(string name, bool fade = false)
 	{
-		GameObject go = P.Node(name, T_LevelMgr.m_levelInst);
+		GameObject go = NewLevelPiece(name);
 		P.AddSprite(go);
 		P.Box(go, 2f, 0.5f, false);
 		if (fade)
@@ -40,7 +39,7 @@ public class PlatformPieceTests : GameScene
 	public void ContactPlatformsShowShrinkAndComeBackOnReset()
 	{
 		StartAtLevel(20500);
-		Collider2D player = Col(T_LevelMgr.m_playerInst);
+		Collider2D player = PlayerCollider();
 		GameObject appear = Piece("Appear", true);
 		appear.AddComponent<SMPlatformAppear>().m_fShowTime = 1f;
 		GameObject obj = Piece("Object");
@@ -93,7 +92,7 @@ public class PlatformPieceTests : GameScene
 	public void ActionPlatformStaysWhileEitherRoleTouches()
 	{
 		StartAtLevel(20500);
-		Collider2D player = Col(T_LevelMgr.m_playerInst), shadow = Col(T_LevelMgr.m_shadowInst);
+		Collider2D player = PlayerCollider(), shadow = RoleCollider(T_LevelMgr.m_shadowInst);
 		GameObject go = Piece("ByAction", true);
 		go.AddComponent<SMPlatformAppearByAction>().m_bTriggerOnce = true;
 		Frames();
@@ -122,7 +121,7 @@ public class PlatformPieceTests : GameScene
 	{
 		StartAtLevel(20500);
 		GameObject role = T_LevelMgr.m_playerInst;
-		Collider2D player = Col(role);
+		Collider2D player = RoleCollider(role);
 		Rigidbody2D body = role.GetComponent<Rigidbody2D>();
 		Vector3 feet = role.transform.Find("PosAndScale/GroundCheck").position;
 

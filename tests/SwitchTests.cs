@@ -5,16 +5,13 @@ using Xunit;
 
 public class SwitchTests : GameScene
 {
-	static Collider2D Player() { return T_LevelMgr.m_playerInst.GetComponentInChildren<BoxCollider2D>(); }
-	static GameObject Piece(string name, float x = 0f, float y = 0f) { return GamePrefabs.Node(name, T_LevelMgr.m_levelInst, x, y); }
 	static void Enter(Component c, Collider2D other) { c.SendMessage("OnTriggerEnter2D", other); }
 	static void Exit(Component c, Collider2D other) { c.SendMessage("OnTriggerExit2D", other); }
 	static bool On(Component c) { return c.GetComponent<Animator>().GetBool("SwitchState"); }
-	static int Posted(string sound) { return AkSoundEngine.Posted.Count(s => s == sound); }
 
 	static T Switch<T>(string name, GameObject target, GameObject parent = null) where T : Component
 	{
-		GameObject go = parent != null ? GamePrefabs.Node(name, parent) : Piece(name);
+		GameObject go = parent != null ? GamePrefabs.Node(name, parent) : NewLevelPiece(name);
 		go.AddComponent<Animator>();
 		T sw = go.AddComponent<T>();
 		GamePrefabs.SetField(sw, "m_triggerTarget", target);
@@ -24,8 +21,8 @@ public class SwitchTests : GameScene
 	// A SwitchTarget that swaps itself for `shown`.
 	static GameObject Swapper(string name, out GameObject shown, bool once = true)
 	{
-		GameObject go = Piece(name);
-		shown = Piece(name + "Done");
+		GameObject go = NewLevelPiece(name);
+		shown = NewLevelPiece(name + "Done");
 		shown.SetActive(false);
 		SwitchTarget t = go.AddComponent<SwitchTarget>();
 		t.m_target = shown;
@@ -57,22 +54,22 @@ public class SwitchTests : GameScene
 		SMButtonSwitch sw = Switch<SMButtonSwitch>("Switch", Swapper("A", out doneA));
 		SMButtonSwitchTargets targets = Switch<SMButtonSwitchTargets>("Targets", null);
 		targets.m_aTriggerTargets = new GameObject[] { Swapper("B", out doneB), null, Swapper("C", out doneC) };
-		GameObject platform = Piece("Platform", 0f, 2f);
+		GameObject platform = NewLevelPiece("Platform", 0f, 2f);
 		MoveToTargetPlatform mover = platform.AddComponent<MoveToTargetPlatform>();
 		mover.m_fSpeed = 4f;
 		mover.m_bRightAngle = true;
 		SMButtonSwitchMoveTo moveTo = Switch<SMButtonSwitchMoveTo>("MoveTo", platform);
-		moveTo.m_moveTarget = Piece("Point", 4f, 5f);
+		moveTo.m_moveTarget = NewLevelPiece("Point", 4f, 5f);
 		SwitchButton button = Switch<SwitchButton>("Button", Swapper("D", out doneD));
-		GameObject block = Piece("Block", 0f, 3f);
-		block.AddComponent<MoveableRoadBlock>().m_targetPoint = Piece("BlockEnd", 0f, 7f).transform;
+		GameObject block = NewLevelPiece("Block", 0f, 3f);
+		block.AddComponent<MoveableRoadBlock>().m_targetPoint = NewLevelPiece("BlockEnd", 0f, 7f).transform;
 		HoldingButton holding = Switch<HoldingButton>("Holding", block);
 		Frames();
 		Assert.False(On(sw) || On(targets) || On(button) || On(holding));
 
 		foreach (Component c in new Component[] { sw, targets, moveTo, button, holding })
-			Enter(c, Player());
-		holding.SendMessage("OnTriggerStay2D", Player());
+			Enter(c, PlayerCollider());
+		holding.SendMessage("OnTriggerStay2D", PlayerCollider());
 		Assert.True(On(sw) && On(targets) && On(moveTo) && On(button) && On(holding));
 		Assert.True(doneA.activeSelf && doneB.activeSelf && doneC.activeSelf && doneD.activeSelf);
 		Assert.Equal(2, Posted("Play_sfx_button"));
@@ -85,7 +82,7 @@ public class SwitchTests : GameScene
 		AssertAt(new Vector3(0f, 7f, 0f), block.transform);
 
 		// Releasing the holding button triggers its target again: the block goes back.
-		Exit(holding, Player());
+		Exit(holding, PlayerCollider());
 		Assert.False(On(holding));
 		Seconds(1.1f);
 		AssertAt(new Vector3(0f, 3f, 0f), block.transform);
@@ -107,18 +104,18 @@ public class SwitchTests : GameScene
 		once.m_bTriggerOnce = true;
 		Frames();
 
-		GameObject rock = Piece("Rock");
+		GameObject rock = NewLevelPiece("Rock");
 		Collider2D rockBox = GamePrefabs.Box(rock, 1f, 1f, false);
 		Enter(repeat, rockBox);
 		Exit(repeat, rockBox);
 		Assert.False(On(repeat));
 		for (int i = 0; i < 3; i++)
 		{
-			Enter(repeat, Player());
-			Enter(repeat, Player());
-			Enter(once, Player());
-			Exit(repeat, Player());
-			Exit(once, Player());
+			Enter(repeat, PlayerCollider());
+			Enter(repeat, PlayerCollider());
+			Enter(once, PlayerCollider());
+			Exit(repeat, PlayerCollider());
+			Exit(once, PlayerCollider());
 		}
 		Assert.True(On(repeat));
 		Assert.Equal(3, Posted("Play_repeat"));
@@ -127,7 +124,7 @@ public class SwitchTests : GameScene
 
 		Singleton<T_LevelMgr>.Instance.ResetPlatform();
 		Assert.False(On(once));
-		Enter(once, Player());
+		Enter(once, PlayerCollider());
 		Assert.True(On(once));
 		Assert.Equal(2, Posted("Play_once"));
 		AssertNoErrors();
@@ -141,7 +138,7 @@ public class SwitchTests : GameScene
 		StartLevel();
 		GameObject done;
 		GameObject target = Swapper("T", out done, false);
-		GameObject groupGo = Piece("Group");
+		GameObject groupGo = NewLevelPiece("Group");
 		SMButtonGroup group = groupGo.AddComponent<SMButtonGroup>();
 		SMButtonSwitch a = Switch<SMButtonSwitch>("A", target, groupGo);
 		SMButtonSwitch b = Switch<SMButtonSwitch>("B", target, groupGo);
@@ -150,20 +147,20 @@ public class SwitchTests : GameScene
 		monster.m_bTriggerByMonster = true;
 		Frames();
 
-		Enter(a, Player());
-		Exit(a, Player());
-		Enter(a, Player());
+		Enter(a, PlayerCollider());
+		Exit(a, PlayerCollider());
+		Enter(a, PlayerCollider());
 		Assert.True(On(a));
 		Assert.False(On(b));
-		Enter(b, Player());
+		Enter(b, PlayerCollider());
 		Assert.True(On(b));
 		Assert.False(On(a));
 		Assert.Equal(2, Posted("Play_sfx_button"));
 
-		Enter(monster, Player());
-		Exit(monster, Player());
+		Enter(monster, PlayerCollider());
+		Exit(monster, PlayerCollider());
 		Assert.False(On(monster));
-		GameObject walker = Piece("Walker");
+		GameObject walker = NewLevelPiece("Walker");
 		walker.layer = GamePrefabs.Layer("Monster");
 		Enter(monster, GamePrefabs.Box(walker, 1f, 1f, false));
 		Assert.True(On(monster));
@@ -175,7 +172,7 @@ public class SwitchTests : GameScene
 	public void OnceDrawBridgeTurnsWhenAllButtonsHeld()
 	{
 		StartLevel();
-		GameObject bridgeGo = Piece("Bridge");
+		GameObject bridgeGo = NewLevelPiece("Bridge");
 		TriggerDrawBridge bridge = bridgeGo.AddComponent<TriggerDrawBridge>();
 		bridge.m_bTriggerOnce = true;
 		bridge.m_fSpeed = 60f;
@@ -184,14 +181,14 @@ public class SwitchTests : GameScene
 		bridge.m_triggerSwitch = new GameObject[] { one.gameObject, two.gameObject };
 		Frames();
 
-		one.SendMessage("OnTriggerStay2D", Player());
+		one.SendMessage("OnTriggerStay2D", PlayerCollider());
 		Seconds(0.5f);
 		Assert.Equal(0f, bridgeGo.transform.eulerAngles.z);
-		two.SendMessage("OnTriggerStay2D", Player());
+		two.SendMessage("OnTriggerStay2D", PlayerCollider());
 		Seconds(1.1f);
 		Assert.Equal(300f, bridgeGo.transform.eulerAngles.z, 2);
-		Exit(one, Player());
-		Exit(two, Player());
+		Exit(one, PlayerCollider());
+		Exit(two, PlayerCollider());
 		Seconds(1.1f);
 		Assert.True(On(one) && On(two));
 		Assert.Equal(300f, bridgeGo.transform.eulerAngles.z, 2);
@@ -206,27 +203,27 @@ public class SwitchTests : GameScene
 	{
 		StartLevel();
 		SMButtonSwitchTargets sw = Switch<SMButtonSwitchTargets>("Switch", null);
-		GameObject platform = Piece("Platform", -5f, 2f);
+		GameObject platform = NewLevelPiece("Platform", -5f, 2f);
 		MoveablePlatform mp = platform.AddComponent<MoveablePlatform>();
 		mp.m_bTrigger = true;
-		mp.m_targetPoints = new Transform[] { Piece("P0", -5f, 4f).transform, Piece("P1", -2f, 4f).transform };
-		GameObject trapGo = Piece("Trap");
+		mp.m_targetPoints = new Transform[] { NewLevelPiece("P0", -5f, 4f).transform, NewLevelPiece("P1", -2f, 4f).transform };
+		GameObject trapGo = NewLevelPiece("Trap");
 		MoveableTrap trap = trapGo.AddComponent<MoveableTrap>();
 		trap.m_bTriggerOnce = true;
 		trap.m_TargetTrap = GamePrefabs.Node("Knife", trapGo, 0f, 6f).transform;
-		trap.m_TargetPoint = Piece("Floor").transform;
-		GameObject bridge = Piece("Bridge");
+		trap.m_TargetPoint = NewLevelPiece("Floor").transform;
+		GameObject bridge = NewLevelPiece("Bridge");
 		TriggerDrawBridge drawBridge = bridge.AddComponent<TriggerDrawBridge>();
 		drawBridge.m_fSpeed = 60f;
 		drawBridge.m_triggerSwitch = new GameObject[] { sw.gameObject };
 		sw.m_aTriggerTargets = new GameObject[] { platform, trapGo, bridge };
 		// Not triggered: moves on its own, 1 s to its point, 1 s wait, 1 s back, 1 s wait.
-		MoveablePlatform auto = Piece("Auto", 5f, 0f).AddComponent<MoveablePlatform>();
+		MoveablePlatform auto = NewLevelPiece("Auto", 5f, 0f).AddComponent<MoveablePlatform>();
 		auto.m_fWaitTime = 1f;
-		auto.m_targetPoints = new Transform[] { Piece("A0", 5f, 3f).transform };
+		auto.m_targetPoints = new Transform[] { NewLevelPiece("A0", 5f, 3f).transform };
 		Frames();
 
-		Enter(sw, Player());
+		Enter(sw, PlayerCollider());
 		Seconds(0.5f);
 		Assert.InRange(trap.m_TargetTrap.position.y, 2.8f, 3.2f);
 		Seconds(0.6f);
@@ -238,13 +235,13 @@ public class SwitchTests : GameScene
 		AssertAt(new Vector3(5f, 3f, 0f), auto.transform);
 
 		// Accepted during the platform's 2 s wait, since it has reached its point.
-		Exit(sw, Player());
-		Enter(sw, Player());
+		Exit(sw, PlayerCollider());
+		Enter(sw, PlayerCollider());
 		Seconds(1.1f);
 		AssertAt(new Vector3(-2f, 4f, 0f), platform.transform);
 		Assert.Equal(0f, bridge.transform.eulerAngles.z, 2);
-		Exit(sw, Player());
-		Enter(sw, Player());
+		Exit(sw, PlayerCollider());
+		Enter(sw, PlayerCollider());
 		Seconds(1.1f);
 		AssertAt(new Vector3(-5f, 2f, 0f), platform.transform);
 		AssertAt(new Vector3(5f, 0f, 0f), auto.transform);
@@ -261,35 +258,35 @@ public class SwitchTests : GameScene
 	public void EnterExitTargetsAppearAnimateSwapAndRotate()
 	{
 		StartLevel();
-		GameObject appear = Piece("Appear");
+		GameObject appear = NewLevelPiece("Appear");
 		SpriteRenderer appearSprite = GamePrefabs.AddSprite(appear);
 		appear.AddComponent<SMAlphaFade>();
 		appear.AddComponent<TriggerAppear>().m_fFadeTime = 1f;
-		GameObject anim = Piece("Anim");
+		GameObject anim = NewLevelPiece("Anim");
 		Animator animator = anim.AddComponent<Animator>();
 		anim.AddComponent<TriggerPlayAnim>().m_strTriggerName = "Open";
-		GameObject pic = Piece("Pic");
+		GameObject pic = NewLevelPiece("Pic");
 		SpriteRenderer picSprite = GamePrefabs.AddSprite(pic, "Closed");
 		pic.AddComponent<TriggerSwitchPic>().m_pic = GamePrefabs.BlankSprite("Opened");
 		LevelTriggerInAndOut[] zones = new GameObject[] { appear, anim, pic }.Select(target =>
 		{
-			LevelTriggerInAndOut zone = Piece("Zone" + target.name).AddComponent<LevelTriggerInAndOut>();
+			LevelTriggerInAndOut zone = NewLevelPiece("Zone" + target.name).AddComponent<LevelTriggerInAndOut>();
 			zone.m_target = target.transform;
 			return zone;
 		}).ToArray();
-		RotatableObj turner = Piece("Turner").AddComponent<RotatableObj>();
+		RotatableObj turner = NewLevelPiece("Turner").AddComponent<RotatableObj>();
 		turner.m_bIsTrigger = true;
 		turner.m_fSpeed = 90f;
-		RotatableObj spinner = Piece("Spinner").AddComponent<RotatableObj>();
+		RotatableObj spinner = NewLevelPiece("Spinner").AddComponent<RotatableObj>();
 		spinner.m_bClockWise = true;
 		spinner.m_fSpeed = 90f;
-		LevelTriggerTargetByKey key = Piece("Key").AddComponent<LevelTriggerTargetByKey>();
+		LevelTriggerTargetByKey key = NewLevelPiece("Key").AddComponent<LevelTriggerTargetByKey>();
 		key.m_triggerTarget = turner.transform;
 		Frames();
 		Assert.Equal(0f, appearSprite.color.a);
 
 		foreach (LevelTriggerInAndOut zone in zones)
-			Enter(zone, Player());
+			Enter(zone, PlayerCollider());
 		Frames(2);
 		Assert.Equal(1f, appearSprite.color.a);
 		Assert.True(animator.GetBool("Open"));
@@ -297,14 +294,14 @@ public class SwitchTests : GameScene
 		Assert.Equal(1, Posted("Play_sfx_platappear"));
 
 		foreach (LevelTriggerInAndOut zone in zones)
-			Exit(zone, Player());
+			Exit(zone, PlayerCollider());
 		Seconds(0.5f);
 		Assert.InRange(appearSprite.color.a, 0.4f, 0.6f);
 		Assert.Equal("Closed", picSprite.sprite.name);
 
 		float spun = spinner.transform.eulerAngles.z;
 		CrossPlatformInputManager.SetButtonDown("Trigger");
-		key.SendMessage("OnTriggerStay2D", Player());
+		key.SendMessage("OnTriggerStay2D", PlayerCollider());
 		Frames();
 		CrossPlatformInputManager.SetButtonUp("Trigger");
 		Seconds(1f);

@@ -5,11 +5,6 @@ using Xunit;
 // Job 5: the portal (SMPortal) and the transfer curve (TransferBezier) T_LevelMgr drives.
 public class TransferTests : GameScene
 {
-	static Collider2D Col(GameObject role)
-	{
-		return role.transform.Find("PosAndScale").GetComponent<BoxCollider2D>();
-	}
-
 	// A portal in the level (0.5 s delay) with its destination.
 	static GameObject Portal(Vector3 at, Vector3 destination)
 	{
@@ -35,7 +30,7 @@ public class TransferTests : GameScene
 		Vector3 home = player.transform.position;
 		Vector3 destination = new Vector3(4f, 3f, 0f);
 		GameObject portal = Portal(home, destination);
-		portal.SendMessage("OnTriggerEnter2D", Col(player));
+		portal.SendMessage("OnTriggerEnter2D", RoleCollider(player));
 		Seconds(0.3f);
 		Assert.True(player.activeSelf);
 		Assert.Equal(home, player.transform.position);
@@ -68,16 +63,16 @@ public class TransferTests : GameScene
 		Vector3 destination = new Vector3(2f, -3f, 0f);
 		GameObject portal = Portal(home, destination);
 
-		portal.SendMessage("OnTriggerEnter2D", Col(shadow));
+		portal.SendMessage("OnTriggerEnter2D", RoleCollider(shadow));
 		Seconds(0.3f);
-		portal.SendMessage("OnTriggerExit2D", Col(shadow));
+		portal.SendMessage("OnTriggerExit2D", RoleCollider(shadow));
 		Seconds(0.5f);
 		Assert.True(shadow.activeSelf);
 		Assert.Equal(home, shadow.transform.position);
 
-		portal.SendMessage("OnTriggerEnter2D", Col(shadow));
+		portal.SendMessage("OnTriggerEnter2D", RoleCollider(shadow));
 		Seconds(0.3f);
-		portal.SendMessage("OnTriggerExit2D", Col(player));
+		portal.SendMessage("OnTriggerExit2D", RoleCollider(player));
 		Seconds(0.3f);
 		Assert.False(shadow.activeSelf);
 		Seconds(1.4f);
