@@ -45,6 +45,18 @@ public class PlatformTests : GameScene
 		return value;
 	}
 
+	// Level 10000 cleared once with one death: the furthest level, and both min and max of its
+	// deaths and time set by that first clear (-1 = no record).
+	static void AssertFirstClearOf10000(Func<string, int> stat)
+	{
+		Assert.Equal(10000, stat(T_AchievementMgr.STATS_MAX_LEVEL));
+		Assert.Equal(1, stat(T_AchievementMgr.STATS_DEATH_CNT_MIN + 10000));
+		Assert.Equal(1, stat(T_AchievementMgr.STATS_DEATH_CNT_MAX + 10000));
+		int time = stat(T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + 10000);
+		Assert.True(time >= 3);
+		Assert.Equal(time, stat(T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + 10000));
+	}
+
 	int LogCount(string text)
 	{
 		string log = Log.ToString();
@@ -85,12 +97,7 @@ public class PlatformTests : GameScene
 		mgr.LoadNexLevel();
 		Frames(3);
 		Assert.Equal(2, SteamStat(T_AchievementMgr.STATS_TRIGGER_BED_CNT));
-		Assert.Equal(10000, SteamStat(T_AchievementMgr.STATS_MAX_LEVEL));
-		Assert.Equal(1, SteamStat(T_AchievementMgr.STATS_DEATH_CNT_MIN + 10000));
-		Assert.Equal(1, SteamStat(T_AchievementMgr.STATS_DEATH_CNT_MAX + 10000));
-		int time = SteamStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + 10000);
-		Assert.True(time >= 3);
-		Assert.Equal(time, SteamStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + 10000));
+		AssertFirstClearOf10000(SteamStat);
 		AssertNoErrors();
 	}
 
@@ -123,12 +130,7 @@ public class PlatformTests : GameScene
 		mgr.LoadNexLevel();
 		Frames(3);
 		Assert.Equal(1, RailStat(T_AchievementMgr.STATS_TRIGGER_BED_CNT));
-		Assert.Equal(10000, RailStat(T_AchievementMgr.STATS_MAX_LEVEL));
-		Assert.Equal(1, RailStat(T_AchievementMgr.STATS_DEATH_CNT_MIN + 10000));
-		Assert.Equal(1, RailStat(T_AchievementMgr.STATS_DEATH_CNT_MAX + 10000));
-		int time = RailStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + 10000);
-		Assert.True(time >= 3);
-		Assert.Equal(time, RailStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + 10000));
+		AssertFirstClearOf10000(RailStat);
 
 		// the platform goes offline: the game ends and stores what was only set
 		Ach.onTriggerByType(eAchievementTriggerType.E_ACHIEVEMENT_TRIGGER_BED);
