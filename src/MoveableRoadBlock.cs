@@ -39,7 +39,7 @@ public class MoveableRoadBlock : SMMoveableComponent, ITriggerTarget {
 	public void DoTrigger(GameObject owner = null, TriggerInfo value = null)
 	{
 		updatePos();
-		StartToMove(m_vStartPos, m_vEndPos, 1, 0);
+		StartToMove(m_vStartPos, m_vEndPos, m_fMovingTime, m_fWaitingTime);
 		m_bForward = !m_bForward;
 		string strAudioName = (m_strAudio == string.Empty) ? m_strDefaultAudio : m_strAudio;
 		playAudio(strAudioName);

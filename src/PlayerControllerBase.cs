@@ -257,7 +257,7 @@ public class PlayerControllerBase : MonoBehaviour
                 m_Anim.SetFloat("Speed", Mathf.Abs(move));
                 // Any input above 0.01 stands the character up and resets the idle timer. Idle
                 // time adds Time.deltaTime once per call.
-                if (m_bSitting && Mathf.Abs(move) > 0.01f)
+                if (Mathf.Abs(move) > 0.01f)
                 {
                     setSitState(false);
                     m_fIdleTime = 0;

@@ -15,6 +15,7 @@ public class SMAlphaFade : MonoBehaviour
 	private float m_fFadeOutTime = 1.0f;
 	
 	private Color m_oriColor;
+	private Color m_startColor;
 	private Color m_targetColor;
 	private Color m_curColor;
 	
@@ -28,8 +29,7 @@ public class SMAlphaFade : MonoBehaviour
 	public void SetObj( IAlphaFade obj )
 	{
 		m_obj = obj;
-		// The colour at this moment is the start point of every later lerp, so it must be the base
-		// colour.
+		// The RGB of this colour is kept by every fade and by Reset.
 		m_oriColor = m_obj.getColor();
 	}
 	
@@ -57,6 +57,7 @@ public class SMAlphaFade : MonoBehaviour
 			// Only fade out targets alpha 0; any other start state targets full alpha.
 			float fAlpha = m_curState == eFadeState.E_STATE_FADE_OUT ? 0.0f : 1.0f;
 			m_targetColor = new Color( m_oriColor.r, m_oriColor.g, m_oriColor.b, fAlpha );
+			m_startColor = m_obj.getColor();
 		}
 		m_curTime = 0;
 	}
@@ -73,7 +74,7 @@ public class SMAlphaFade : MonoBehaviour
 		{	
 			// Lerp is clamped, so alpha reaches 1 after m_fFadeInTime seconds, e.g. 0.3s at 60fps
 			// takes about 18 frames.
-			m_curColor = Color.Lerp( m_oriColor, m_targetColor, m_curTime * (1 / m_fFadeInTime) );
+			m_curColor = Color.Lerp( m_startColor, m_targetColor, m_curTime * (1 / m_fFadeInTime) );
 			m_obj.setColor( m_curColor );
 			if( m_curColor.a >= 1.0f )
 			{
@@ -94,15 +95,15 @@ public class SMAlphaFade : MonoBehaviour
 			{
 				m_curState = eFadeState.E_STATE_FADE_OUT;
 				m_targetColor = new Color( m_oriColor.r, m_oriColor.g, m_oriColor.b, 0 );
+				m_startColor = m_obj.getColor();
 				m_curTime = 0;
 				FadeHidden();
 			}
 		}
 		else if( m_curState == eFadeState.E_STATE_FADE_OUT )
 		{
-			// Fade out lerps from the stored original colour, not the current one, so it starts
-			// from the original alpha.
-			m_curColor = Color.Lerp( m_oriColor, m_targetColor, m_curTime * ( 1 / m_fFadeOutTime ) );
+			// Both fades lerp from the colour the object had when they began.
+			m_curColor = Color.Lerp( m_startColor, m_targetColor, m_curTime * ( 1 / m_fFadeOutTime ) );
 			m_obj.setColor( m_curColor );
 			if( m_curColor.a <= 0 )
 			{

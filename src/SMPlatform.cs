@@ -34,7 +34,6 @@ public class SMPlatform : SMComponent, IAlphaFade
 		
 		if( m_alphaFade != null )
 		{
-			// Registering after storing the colour means the fader lerps from the authored colour.
 			m_alphaFade.SetObj( this );
 			m_alphaFade.FadeFinishedMsg += OnFadeFinished;
 			m_alphaFade.FadeHiddenMsg += OnFadeHidden;

@@ -54,6 +54,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     private bool                        m_bLevelEnding;
     private bool						m_bPendingKill;
     private bool                        m_bLightDec;
+    private IEnumerator                 m_lighting;
     private Light                       m_playerLightSmall;
     private int                         m_iCurLightPoints;
     private int                         m_iMaxLightPoints;
@@ -503,7 +504,8 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
                 m_iCurLightPoints = curLevel.DefaultPlayerLightPoints;
                 if (m_bLightDec)
                 {
-                    StartCoroutine(Lighting());
+                    m_lighting = Lighting();
+                    StartCoroutine(m_lighting);
                 }
 
 				// A drama panel takes precedence over the tips panel. Either one locks input until
@@ -859,6 +861,11 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     {
         Singleton<T_UIMgr>.Instance.CloseAllPanel();
 
+        if (m_lighting != null)
+        {
+            StopCoroutine(m_lighting);
+        }
+
         if (m_playerInst != null)
         {
             Destroy(m_playerInst);
@@ -1094,8 +1101,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     {
         if (m_hudController != null)
         {
-            // The HUD's answer is discarded; this method always reports false.
-            m_hudController.IsPlayingAchievement();
+            return m_hudController.IsPlayingAchievement();
         }
 
         return false;
@@ -1119,9 +1125,10 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
 				ShowAllDeathPoint();
                 ActiveDoorEffect();
                 m_bLevelEnding = true;
-                // StopCoroutine is given a fresh iterator here, not the one StartCoroutine
-                // received, so the draining loop keeps running after the level ends.
-                StopCoroutine(Lighting());
+                if (m_lighting != null)
+                {
+                    StopCoroutine(m_lighting);
+                }
 
                 SetPlayerInputState(true);
 
@@ -1174,8 +1181,8 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     {
         while (true)
         {
-            // Light only drains while points remain. The loop itself never exits and stops only
-            // when this behaviour stops or is disabled.
+            // Light only drains while points remain. The loop itself never exits: CheckWin and
+            // DestroyLevel stop it.
             if (m_iCurLightPoints > 0)
             {
                 decLighting();

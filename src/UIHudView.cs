@@ -355,6 +355,9 @@ public class UIHudView : UIBaseView {
 	void onAchievementEnd(TriggerEvent evt)
 	{
 		m_bIsPlayingAchievement = false;
+		// T_AchievementMgr (listening since boot) hears the end first, while this pop-up still
+		// counts as playing: the next one in its queue starts here.
+		Singleton<T_AchievementMgr>.Instance.CheckAchievementCanPlay();
 	}
 
 	void onSpecialThanksEnd(TriggerEvent evt)

@@ -78,9 +78,7 @@ public class UIPanelMainController : UIBaseController
 
     private void ChooseOptionByIndex(int index)
     {
-        // This bound accepts index == count. The view then rejects it by returning false, so the
-        // index is unchanged and only the sound plays.
-        if (m_iCurIndex == index || index < 0 || (m_HV != null && index > m_HV.getToggleCnt()))
+        if (m_iCurIndex == index || index < 0 || (m_HV != null && index >= m_HV.getToggleCnt()))
         {
             return;
         }

@@ -85,15 +85,17 @@ public class HudTests : GameScene
 		Assert.False(popUp.gameObject.activeSelf);
 
 		achievements.onTriggerByType(eAchievementTriggerType.E_ACHIEVEMENT_TRIGGER_BEAR);		// 11
-		for (int i = 0; i < 3; i++)
-			achievements.onDeathByType(eDeathType.E_DEATH_TRAP);							// 5 at the third
 		Frames();
 		Assert.True(popUp.gameObject.activeSelf);
 		Assert.Equal(Words(3021), HudText("Achievement/Title"));
 		Assert.Equal(Words(3022), HudText("Achievement/Content"));
 
-		// shown 3 s, then its closing clip; its end (EVENT_ACHIEVEMENT_MOVIE_END) plays the next
-		Seconds(3f + Program.ClipSeconds);
+		// shown 3 s, then its closing clip; a later unlock waits, its end
+		// (EVENT_ACHIEVEMENT_MOVIE_END) plays the next
+		Seconds(2f);
+		for (int i = 0; i < 3; i++)
+			achievements.onDeathByType(eDeathType.E_DEATH_TRAP);							// 5 at the third
+		Seconds(1f + Program.ClipSeconds);
 		Assert.True(popUp.gameObject.activeSelf);
 		Assert.Equal(Words(3009), HudText("Achievement/Title"));
 		Assert.Equal(Words(3010).Replace("/param", "3"), HudText("Achievement/Content"));

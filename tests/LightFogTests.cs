@@ -83,6 +83,19 @@ public class LightFogTests : GameScene
 		Assert.Equal(45f, bar.value);
 		Assert.Equal(3f + 2f * bar.value / 100f, small.range, 3);
 		Assert.Equal(2.5f + bar.value / 100f, RenderSettings.ambientIntensity, 3);
+
+		// the drain stops when its level is left or ends at the door, and runs once on a new visit
+		LoadLevel(11000);
+		float ambient = RenderSettings.ambientIntensity;
+		Seconds(1f);
+		Assert.Equal(ambient, RenderSettings.ambientIntensity);
+		LoadLevel(2010);
+		bar = GameObject.Find("StarBar").GetComponent<Slider>();
+		Seconds(1f);
+		Assert.Equal(45f, bar.value);
+		Singleton<T_LevelMgr>.Instance.UpdatePlayerStateByTag("Player", T_LevelMgr.ePlayerWinState.E_PLAYER_ENTER_DOOR);
+		Seconds(1f);
+		Assert.Equal(45f, bar.value);
 		AssertNoErrors();
 	}
 

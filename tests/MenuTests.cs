@@ -15,6 +15,9 @@ public class MenuTests : GameScene
 		StartAtLevel(0, ePlatformSDKType.E_PLATFORM_STEAM);
 		Press("Esc", 2);
 		Assert.Null(Panel("PanelMain"));
+		Seconds(3.1f);
+		Press("Submit");	// the drama closed, as a player closes it (it mutes sound events)
+		Seconds(1.2f);
 
 		LoadLevel(20500);
 		Press("Esc", 2);
@@ -32,6 +35,9 @@ public class MenuTests : GameScene
 		Assert.True(PlayerSpeedWithInput() > 0f);
 
 		Press("Esc", 2);
+		int sounds = Posted("Play_ui_option");
+		Press("Left", 2);	// before the first option: refused, silent
+		Assert.Equal(sounds, Posted("Play_ui_option"));
 		Press("Right", 2);
 		Press("Submit", 2);	// level select
 		Assert.Null(Panel("PanelMain"));
@@ -46,7 +52,9 @@ public class MenuTests : GameScene
 		Assert.Equal(0, stored);
 		Press("Right", 2);
 		Press("Right", 2);
-		Press("Right", 2);	// past the last option: stays on exit
+		sounds = Posted("Play_ui_option");
+		Press("Right", 2);	// past the last option: stays on exit, silent
+		Assert.Equal(sounds, Posted("Play_ui_option"));
 		Assert.False(UnityHost.QuitRequested);
 		Press("Submit", 2);	// exit
 		Assert.True(UnityHost.QuitRequested);

@@ -41,7 +41,9 @@ public class PlatformPieceTests : GameScene
 		StartAtLevel(20500);
 		Collider2D player = PlayerCollider();
 		GameObject appear = Piece("Appear", true);
-		appear.AddComponent<SMPlatformAppear>().m_fShowTime = 1f;
+		SMPlatformAppear appearing = appear.AddComponent<SMPlatformAppear>();
+		appearing.m_fShowTime = 1f;
+		appearing.m_fFadeOutTime = 1f;
 		GameObject obj = Piece("Object");
 		Animation anim = obj.AddComponent<Animation>();
 		obj.AddComponent<PlatformObjectAppear>();
@@ -67,16 +69,16 @@ public class PlatformPieceTests : GameScene
 		Assert.Equal(0f, Alpha(hidden));
 		hidden.SendMessage("OnTriggerExit2D", player);
 		Seconds(1f);
-		// Fade out began: the platform is no longer solid, then gone; the shrunk one hides.
+		// Fade out began: the platform is no longer solid and fades over its 1 s; the shrunk one hides.
 		Assert.False(appear.GetComponent<BoxCollider2D>().enabled);
-		Assert.Equal(0f, Alpha(appear));
+		Assert.InRange(Alpha(appear), 0.5f, 0.85f);
 		Assert.Equal(1f, Alpha(fadeIn));
 		Assert.Equal(1f, Alpha(hidden));
 		Assert.False(scale.GetComponent<SpriteRenderer>().enabled || scale.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(0, probe.n);
 
 		Hit(appear, player); // triggered once
-		Seconds(0.4f);
+		Seconds(0.8f);
 		Assert.Equal(0f, Alpha(appear));
 		Singleton<T_LevelMgr>.Instance.ResetPlatform();
 		Assert.True(appear.GetComponent<BoxCollider2D>().enabled && scale.GetComponent<BoxCollider2D>().enabled);

@@ -45,7 +45,10 @@ public class PlayerTests : GameScene
 		Press("Jump", 3);
 		Assert.Equal(8f, m_body.velocity.y, 3);	// 400 x 0.02 s
 
-		// idle for more than 5 s sits down, input stands up
+		// only 5 s of unbroken idleness sits down (input resets the idle time), input stands up
+		Axis(0f, 1);
+		Seconds(3f);
+		Axis(1f);
 		Axis(0f, 1);
 		Seconds(4.5f);
 		Assert.False(m_anim.GetBool("Sit"));

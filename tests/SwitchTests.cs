@@ -62,7 +62,9 @@ public class SwitchTests : GameScene
 		moveTo.m_moveTarget = NewLevelPiece("Point", 4f, 5f);
 		SwitchButton button = Switch<SwitchButton>("Button", Swapper("D", out doneD));
 		GameObject block = NewLevelPiece("Block", 0f, 3f);
-		block.AddComponent<MoveableRoadBlock>().m_targetPoint = NewLevelPiece("BlockEnd", 0f, 7f).transform;
+		MoveableRoadBlock roadBlock = block.AddComponent<MoveableRoadBlock>();
+		roadBlock.m_targetPoint = NewLevelPiece("BlockEnd", 0f, 7f).transform;
+		roadBlock.m_fMovingTime = 1.5f;
 		HoldingButton holding = Switch<HoldingButton>("Holding", block);
 		Frames();
 		Assert.False(On(sw) || On(targets) || On(button) || On(holding));
@@ -73,10 +75,12 @@ public class SwitchTests : GameScene
 		Assert.True(On(sw) && On(targets) && On(moveTo) && On(button) && On(holding));
 		Assert.True(doneA.activeSelf && doneB.activeSelf && doneC.activeSelf && doneD.activeSelf);
 		Assert.Equal(2, Posted("Play_sfx_button"));
-		// The right-angle platform goes up first (3 units, 0.75 s), then right (4 units, 1 s).
+		// The right-angle platform goes up first (3 units, 0.75 s), then right (4 units, 1 s); the
+		// block takes its 1.5 s.
 		Seconds(0.75f);
 		Assert.Equal(5f, platform.transform.position.y, 2);
 		Assert.InRange(platform.transform.position.x, 0f, 0.2f);
+		Assert.InRange(block.transform.position.y, 4.9f, 5.2f);
 		Seconds(1.1f);
 		AssertAt(new Vector3(4f, 5f, 0f), platform.transform);
 		AssertAt(new Vector3(0f, 7f, 0f), block.transform);
@@ -84,7 +88,7 @@ public class SwitchTests : GameScene
 		// Releasing the holding button triggers its target again: the block goes back.
 		Exit(holding, PlayerCollider());
 		Assert.False(On(holding));
-		Seconds(1.1f);
+		Seconds(1.6f);
 		AssertAt(new Vector3(0f, 3f, 0f), block.transform);
 		AssertNoErrors();
 	}
@@ -222,6 +226,10 @@ public class SwitchTests : GameScene
 		auto.m_fWaitTime = 1f;
 		auto.m_targetPoints = new Transform[] { NewLevelPiece("A0", 5f, 3f).transform };
 		Frames();
+		// The role landing on it (its child collider) rides it as one object until it leaves.
+		Transform role = T_LevelMgr.m_playerInst.transform;
+		Vector3 carried = role.position - auto.transform.position + new Vector3(5f, 3f, 0f);
+		auto.SendMessage("OnCollisionEnter2D", new Collision2D(PlayerCollider()));
 
 		Enter(sw, PlayerCollider());
 		Seconds(0.5f);
@@ -233,6 +241,8 @@ public class SwitchTests : GameScene
 		Assert.Equal(300f, bridge.transform.eulerAngles.z, 2);
 		Assert.Equal(1, Posted("Play_sfx_knife"));
 		AssertAt(new Vector3(5f, 3f, 0f), auto.transform);
+		AssertAt(carried, role);
+		auto.SendMessage("OnCollisionExit2D", new Collision2D(PlayerCollider()));
 
 		// Accepted during the platform's 2 s wait, since it has reached its point.
 		Exit(sw, PlayerCollider());
@@ -245,6 +255,10 @@ public class SwitchTests : GameScene
 		Seconds(1.1f);
 		AssertAt(new Vector3(-5f, 2f, 0f), platform.transform);
 		AssertAt(new Vector3(5f, 0f, 0f), auto.transform);
+		AssertAt(carried, role);
+		Assert.Null(role.parent);
+		Assert.Same(role, PlayerCollider().transform.parent);
+		Assert.NotNull(role.GetComponentInChildren<SpriteRenderer>());
 
 		Singleton<T_LevelMgr>.Instance.ResetPlatform();
 		Assert.True(trap.m_TargetTrap.gameObject.activeSelf);
@@ -288,10 +302,12 @@ public class SwitchTests : GameScene
 		foreach (LevelTriggerInAndOut zone in zones)
 			Enter(zone, PlayerCollider());
 		Frames(2);
-		Assert.Equal(1f, appearSprite.color.a);
+		Assert.InRange(appearSprite.color.a, 0.01f, 0.1f);	// fading in over its 1 s
 		Assert.True(animator.GetBool("Open"));
 		Assert.Equal("Opened", picSprite.sprite.name);
 		Assert.Equal(1, Posted("Play_sfx_platappear"));
+		Seconds(1f);
+		Assert.Equal(1f, appearSprite.color.a);
 
 		foreach (LevelTriggerInAndOut zone in zones)
 			Exit(zone, PlayerCollider());

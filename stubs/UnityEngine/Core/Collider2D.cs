@@ -10,6 +10,9 @@ namespace UnityEngine
 
 		public PhysicsMaterial2D sharedMaterial { get; set; }
 
+		// The Rigidbody2D that the collider moves with: on its object or the nearest parent.
+		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+
 		public virtual Bounds bounds
 		{
 			get { return new Bounds(WorldCenter(), Vector3.zero); }

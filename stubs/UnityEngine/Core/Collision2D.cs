@@ -16,8 +16,17 @@ namespace UnityEngine
 
 		public Collider2D otherCollider { get; private set; }
 
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+		// The incoming object: that of the collider's attached Rigidbody2D, else the collider's own.
+		public GameObject gameObject { get { Transform t = transform; return t != null ? t.gameObject : null; } }
 
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Transform transform
+		{
+			get
+			{
+				if (collider == null) return null;
+				Rigidbody2D body = collider.attachedRigidbody;
+				return body != null ? body.transform : collider.transform;
+			}
+		}
 	}
 }
