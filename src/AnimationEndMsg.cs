@@ -7,16 +7,16 @@ public class AnimationEndMsg : SMComponent
 
 	public bool m_bDisActive = false;
 	/// <summary>
-	/// Hiding the object and sending the event both happen only when m_bDisActive is set.
+	/// The event is always sent; the object is hidden first when m_bDisActive is set.
 	/// </summary>
 	void OnAnimationEnd()
 	{
 		if (m_bDisActive)
 		{	
 			this.gameObject.SetActive(false);
-
-			sendMsg();
 		}
+
+		sendMsg();
 	}
 
 	void sendMsg()

@@ -65,8 +65,8 @@ public class LevelTriggerForDrama : SMComponent
 	void OnCinematicInterrupt(TriggerEvent evt)
 	{
 		// When this dialogue is interrupted, steps back one section so the interrupted line plays
-		// again on the next entry.
-		if (evt.iValue == m_iWordsID && m_iCurSectionIndex > 0)
+		// again on the next entry; the last section, on which the index stays, needs no step.
+		if (evt.iValue == m_iWordsID && m_iCurSectionIndex > 0 && m_aWordsSections[m_iCurSectionIndex] != evt.iSubValue)
 		{
 			m_iCurSectionIndex --;
 		}

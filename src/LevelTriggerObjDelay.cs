@@ -6,6 +6,7 @@ public class LevelTriggerObjDelay : LevelTriggerObj {
     public float m_fDelayTime;
 
     private float m_fCurDelayTime;
+    private float m_fLastStayTime = -1f;
     private bool m_bStartCount;
 
     /// <summary>
@@ -22,8 +23,10 @@ public class LevelTriggerObjDelay : LevelTriggerObj {
 
     void OnTriggerStay2D(Collider2D other)
     {
-        if (m_bStartCount)
+        // Counted once a physics step, however many colliders stay inside.
+        if (m_bStartCount && m_fLastStayTime != Time.time)
         {
+            m_fLastStayTime = Time.time;
             m_fCurDelayTime += Time.deltaTime;
             // Checked every stay frame; e.g. with m_fDelayTime 2 it fires after about 2 s spent
             // inside.

@@ -86,6 +86,7 @@ public class MonsterBornDoor : SMComponent {
 	{
 		if(!m_bTriggered)	//make sure every door only send monster once.
 		{
+			m_flip = TowardsLeft ? 1 : -1;
 			m_bReadyForSpawn = true;	
 			m_bTriggered = true;
 		}
@@ -115,6 +116,7 @@ public class MonsterBornDoor : SMComponent {
 				// Toggling off then on restarts the effect even if it was already active.
 				m_EffectBorn.SetActive(true);
 			}
+			m_fCurReadyTime = 0;
 			m_bReadyForSpawn = true;
 		}
 		else

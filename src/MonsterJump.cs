@@ -21,6 +21,7 @@ public class MonsterJump : BTContext {
 	private Rigidbody2D			m_rigidBody;	
 	private bool				m_bJumping;
 	private bool				m_bJumpFinished;
+	private bool				m_bLeftGround;
 
 	// Use this for initialization
 	void Start () {
@@ -47,6 +48,7 @@ public class MonsterJump : BTContext {
 	public override void onJump(float HForce, float VForce) {
 		m_bJumping = true;
 		m_bJumpFinished = false;
+		m_bLeftGround = false;
 
 		if(m_rigidBody != null) {
 			// Horizontal force is negated, so a positive HForce pushes the enemy toward negative
@@ -71,10 +73,11 @@ public class MonsterJump : BTContext {
 				m_animator.SetBool("Ground", true);
 			}
 
-			// Only a landing after onJump finishes the step; touching ground before any jump
-			// leaves it unfinished.
-			if(m_bJumping) {
+			// Only a landing after onJump has left the ground finishes the step; touching ground
+			// before any jump, or before the jump leaves it, leaves it unfinished.
+			if(m_bJumping && m_bLeftGround) {
 				m_bJumpFinished = true;
+				m_bJumping = false;
 			}
 		}
 	}
@@ -83,6 +86,10 @@ public class MonsterJump : BTContext {
 		// Leaving any collider clears Ground, even one that is not on a ground layer.
 		if(m_animator != null && m_animator.GetBool("Ground")) {
 			m_animator.SetBool("Ground", false);
+		}
+		// A jump has left the ground only when it leaves a ground-layer collider.
+		if(m_bJumping && T_UtilityMgr.isColliderLayer(other.gameObject.layer)) {
+			m_bLeftGround = true;
 		}
 	}
 }

@@ -27,7 +27,8 @@ public class SMPlatformScale : SMPlatform
 
 	void OnCollisionEnter2D(Collision2D other)
 	{
-		if( isPlatformCanTrigger( other.gameObject.tag ) )
+		// Once shrunk to the minimum it stays there until Reset.
+		if( isPlatformCanTrigger( other.gameObject.tag ) && m_fScaleLastingTime < m_fScaleTime )
 		{
 			m_bScaling = true;
 		}

@@ -85,6 +85,6 @@ public class T_ObjectCreatorMgr : Singleton<T_ObjectCreatorMgr>
             script.LaunchStar(pos, m_aPoolNames[type]);
         }
 
-        return false;
+        return true;
     }
 }

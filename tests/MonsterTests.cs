@@ -69,20 +69,24 @@ public class MonsterTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 19: the jumping monster's jump step runs until it lands, then it idles and jumps back.
+	// Job 19: the jumping monster's jump step runs until it lands, then it idles and jumps back;
+	// the ground it still touches before it leaves does not end the step.
 	[Fact]
 	public void JumpingMonsterStepEndsOnLanding()
 	{
 		GameObject monster = Object.Instantiate(GamePrefabs.BuildMonsterJump());
 		Rigidbody2D body = monster.GetComponent<Rigidbody2D>();
+		BoxCollider2D ground = Solid("Ground", Vector3.zero, 10f, 1f);
+		Collision2D contact = new Collision2D(ground, monster.GetComponent<CircleCollider2D>());
 		Frames(3);
 		Vector2 jump = body.velocity;
 		Assert.True(jump.x < 0f && jump.y > 0f);
+		monster.SendMessage("OnCollisionStay2D", contact);
 		Seconds(2);
 		Assert.Equal(jump, body.velocity);
 
-		BoxCollider2D ground = Solid("Ground", Vector3.zero, 10f, 1f);
-		monster.SendMessage("OnCollisionStay2D", new Collision2D(ground, monster.GetComponent<CircleCollider2D>()));
+		monster.SendMessage("OnCollisionExit2D", contact);
+		monster.SendMessage("OnCollisionStay2D", contact);
 		Frames(3);
 		Assert.Equal(jump, body.velocity);
 		Seconds(1.2f);
@@ -131,6 +135,25 @@ public class MonsterTests : GameScene
 		AssertNoErrors();
 	}
 
+	// Job 20: a door started by its trigger spawns once triggered, its monster facing as TowardsLeft
+	// says.
+	[Fact]
+	public void BornDoorStartedByTriggerFacesItsMonsters()
+	{
+		StartAtLevel();
+		GameObject small = GamePrefabs.BuildMonsterNormal();
+		small.name = "MonsterSmall";
+		MonsterBornDoor door = GamePrefabs.Node("BornDoor", new GameObject("Doors"), 5f, 0f).AddComponent<MonsterBornDoor>();
+		door.startByTrigger = true;
+		GamePrefabs.SetField(door, "MonsterBornGroups", new MonsterBornGroup[] { Group(small, 1, "MonsterSmall") });
+		Seconds(1);
+		Assert.False(PoolManager.Pools.ContainsKey("MonsterSmall"));
+		door.onTrigger();
+		Seconds(1);
+		Assert.Equal(-Mathf.Abs(small.transform.localScale.x), Spawned("MonsterSmall")[0].localScale.x);
+		AssertNoErrors();
+	}
+
 	// Job 21: T_ObjectCreatorMgr spawns a pooled star that rises out of reach, falls back below its
 	// start and can then be picked up (item 2), going back to the pool.
 	[Fact]
@@ -138,7 +161,7 @@ public class MonsterTests : GameScene
 	{
 		StartAtLevel();
 		Vector3 at = new Vector3(2f, 1f, 0f);
-		Singleton<T_ObjectCreatorMgr>.Instance.CreateObjByType(T_ObjectCreatorMgr.eObjCreatorType.E_OBJ_CREATOR_STAR, at);
+		Assert.True(Singleton<T_ObjectCreatorMgr>.Instance.CreateObjByType(T_ObjectCreatorMgr.eObjCreatorType.E_OBJ_CREATOR_STAR, at));
 		Transform star = Spawned("SpawnStar")[0];
 		BoxCollider2D box = star.GetComponent<BoxCollider2D>();
 		Frames(10);

@@ -206,11 +206,11 @@ public class PlatformPieceTests : GameScene
 		Probe probe = Listen("EVENT_TEST_END");
 		go.SendMessage("OnAnimationEnd");
 		Assert.True(go.activeSelf);
-		Assert.Equal(0, probe.n);
+		Assert.Equal(1, probe.n);
 		end.m_bDisActive = true;
 		go.SendMessage("OnAnimationEnd");
 		Assert.False(go.activeSelf);
-		Assert.Equal(1, probe.n);
+		Assert.Equal(2, probe.n);
 		AssertNoErrors();
 	}
 }
