@@ -109,6 +109,26 @@ public class BehaviourTreeTests : GameScene
 		Assert.Contains("jump", ctx.Calls.Skip(ticks));
 	}
 
+	// Float arguments, given as numbers or as strings, read the same on a device whose culture
+	// writes a comma decimal.
+	[Fact]
+	public void FloatArgumentsReadTheSameInACommaCulture()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		try
+		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			FENRIVIK.Action.TargetJump jump = (FENRIVIK.Action.TargetJump)Load(
+				Leaf(Jump, "{\"JumpHorizontalForce\":\"1.5\",\"JumpVerticalForce\":2.5}")).m_cRoot;
+			Assert.Equal(1.5f, jump.JumpHorizontalForce);
+			Assert.Equal(2.5f, jump.JumpVerticalForce);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
+
 	// A tree with a node type that doesn't exist is logged and not kept, the others of the text are;
 	// loading a text again is harmless and each monster gets its own tree instance.
 	[Fact]

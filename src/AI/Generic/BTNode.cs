@@ -3,6 +3,7 @@ using LitJson;
 using System.Reflection;
 using AI.Context;
 using System;
+using System.Globalization;
 
 namespace AI.Generic
 {
@@ -40,13 +41,15 @@ namespace AI.Generic
 
             Type t = GetType();
             // Only public fields can be filled from arg. Values come in as strings and are parsed
-            // for int, float, bool and string fields.
+            // for int, float, bool and string fields; numbers are written and read with the
+            // invariant culture, the dot decimal of the data files.
             FieldInfo[] infos = t.GetFields();
             foreach (var info in infos)
             {
                 if(argbtn.Keys.Contains(info.Name))
                 {
-                    string value = argbtn[info.Name].ToString();
+                    JsonData arg = argbtn[info.Name];
+                    string value = arg.IsDouble ? ((double)arg).ToString(CultureInfo.InvariantCulture) : arg.ToString();
                     object newValue = null;
                     if(info.FieldType == typeof(int))
                     {
@@ -54,7 +57,7 @@ namespace AI.Generic
                     }
                     if(info.FieldType == typeof(float))
                     {
-                        newValue = float.Parse(value);
+                        newValue = float.Parse(value, CultureInfo.InvariantCulture);
                     }
                     if(info.FieldType == typeof(bool))
                     {
