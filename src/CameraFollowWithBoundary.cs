@@ -29,7 +29,7 @@ public class CameraFollowWithBoundary : MonoBehaviour
 	public float boundaryTopY = 0.79f;
 	
 	// 边界X下限Y坐标
-	public float boundaryBottonY = 0.81f;
+	public float boundaryBottonY = -0.81f;
 	
 	// 是否直接移动到点
 	private bool m_bMoveToTarget = false;

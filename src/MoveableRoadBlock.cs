@@ -20,9 +20,7 @@ public class MoveableRoadBlock : SMMoveableComponent, ITriggerTarget {
 		m_vInitPos = transform.position;
 		if(m_targetPoint != null)
 		{
-			// localPosition is stored but compared with the world-space start, so the two only
-			// match when the target's parent sits at the origin.
-			m_vTargetPos = m_targetPoint.localPosition;
+			m_vTargetPos = m_targetPoint.position;
 		}
 	}
 	
@@ -32,7 +30,7 @@ public class MoveableRoadBlock : SMMoveableComponent, ITriggerTarget {
 		m_bForward = true;
 		if(m_targetPoint != null)
 		{
-			m_vTargetPos = m_targetPoint.localPosition;
+			m_vTargetPos = m_targetPoint.position;
 		}
 	}
 	

@@ -23,7 +23,7 @@ public class PlatformMaterial : MonoBehaviour {
 					if (m_colliders [i].sharedMaterial != null) {
 						m_params [i] = new Vector2 (m_colliders [i].sharedMaterial.friction, m_colliders[i].sharedMaterial.bounciness);
 					} else {
-						m_params [i] = Vector2.zero;
+						m_params [i] = new Vector2 (0.4f, 0f);
 					}
 				}
 			}
@@ -51,7 +51,7 @@ public class PlatformMaterial : MonoBehaviour {
 				else
 				{
 					// A collider without a material gets a new one so the values can be set; on
-					// exit it gets the saved zeros.
+					// exit it gets Unity's default friction 0.4 and bounciness 0.
 					mat = new PhysicsMaterial2D(gameObject.name);
 					m_colliders[i].sharedMaterial = mat;
 				}

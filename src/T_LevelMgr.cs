@@ -1291,9 +1291,8 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
             return;
         }
 		
-		// The clock stops only once both flags are set. A level without a shadow never sets
-		// m_bShadowWin, so its timer runs until the pending-kill flag freezes Update.
-		if (!m_bPlayerWin || !m_bShadowWin)
+		// The clock stops once the player, and the shadow if the level has one, are at their doors.
+		if (!m_bPlayerWin || (m_shadowInst != null && !m_bShadowWin))
 		{
 			m_fLevelLasting += Time.deltaTime;
 		}

@@ -41,6 +41,13 @@ public class CameraSoundTests : GameScene
 		follow.boundaryLeftX = follow.boundaryRightX = 3f;
 		Frames();
 		Assert.Equal(0f, cam.position.x);
+
+		// The default bounds (no configured boundary) let the camera follow down to -0.81.
+		CameraFollowWithBoundary plain = new GameObject("PlainFollow").AddComponent<CameraFollowWithBoundary>();
+		plain.target = player;
+		player.position = new Vector3(0f, -5f, 0f);
+		Seconds(10f);
+		Assert.Equal(-0.81f, plain.transform.position.y, 2);
 		AssertNoErrors();
 	}
 

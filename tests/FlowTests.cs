@@ -107,6 +107,13 @@ public class FlowTests : GameScene
 		DataInfo save = Singleton<T_ConfigMgr>.Instance.GetSaveDataByFile();
 		Assert.Contains(save.DeathInfosMax, d => d.LevelID == 11000 && d.Count == 2);
 		Assert.Contains(save.TimeLastingInfosMin, t => t.LevelID == 11000 && t.Times >= 6);
+
+		// 2010 has no shadow: the player at the door alone ends it and its clock stops.
+		Singleton<T_LevelMgr>.Instance.UpdatePlayerStateByTag("Player", T_LevelMgr.ePlayerWinState.E_PLAYER_ENTER_DOOR);
+		Frames();
+		float lasting = Singleton<T_LevelMgr>.Instance.GetCurLevelLastingTime();
+		Seconds(1f);
+		Assert.Equal(lasting, Singleton<T_LevelMgr>.Instance.GetCurLevelLastingTime());
 		AssertNoErrors();
 	}
 }

@@ -183,7 +183,7 @@ public class PlatformPieceTests : GameScene
 		Assert.Equal(new Vector2(0f, 0.8f), new Vector2(solid.sharedMaterial.friction, bare.sharedMaterial.bounciness));
 		Assert.Null(trig.sharedMaterial);
 		pm.SendMessage("OnTriggerExit2D", player);
-		Assert.Equal(new Vector2(0.4f, 0f), new Vector2(solid.sharedMaterial.friction, bare.sharedMaterial.bounciness));
+		Assert.Equal(new Vector3(0.4f, 0.4f, 0f), new Vector3(solid.sharedMaterial.friction, bare.sharedMaterial.friction, bare.sharedMaterial.bounciness));
 		AssertNoErrors();
 	}
 

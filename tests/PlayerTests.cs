@@ -76,6 +76,19 @@ public class PlayerTests : GameScene
 		Singleton<T_LevelMgr>.Instance.SetPlayerInputState(false);
 		Axis(-1f);
 		Assert.Equal(-10f, m_body.velocity.x);
+
+		// the probe resized while facing left still reaches past the front edge: in the air, a wall
+		// 0.01-0.03 (x scale) ahead of the collider is found
+		m_base.updatePlayerOffset();
+		float s = Mathf.Abs(m_role.transform.localScale.x);
+		Bounds b = m_role.GetComponentInChildren<BoxCollider2D>().bounds;
+		m_role.transform.position += Vector3.up * 2f;
+		GameObject wall = new GameObject("Wall");
+		wall.layer = LayerMask.NameToLayer("MiddleClip");
+		wall.transform.position = new Vector3(b.min.x - 0.02f * s, b.center.y + 2f, 0f);
+		wall.AddComponent<BoxCollider2D>().size = new Vector2(0.02f * s, 1.8f);
+		Frames(2);
+		Assert.True(m_base.isSideCollider());
 		AssertNoErrors();
 	}
 

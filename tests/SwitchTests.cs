@@ -63,7 +63,8 @@ public class SwitchTests : GameScene
 		SwitchButton button = Switch<SwitchButton>("Button", Swapper("D", out doneD));
 		GameObject block = NewLevelPiece("Block", 0f, 3f);
 		MoveableRoadBlock roadBlock = block.AddComponent<MoveableRoadBlock>();
-		roadBlock.m_targetPoint = NewLevelPiece("BlockEnd", 0f, 7f).transform;
+		// The block's end point lies under a parent away from the origin: world (0, 7).
+		roadBlock.m_targetPoint = GamePrefabs.Node("BlockEnd", NewLevelPiece("BlockRail", 2f, 4f), -2f, 3f).transform;
 		roadBlock.m_fMovingTime = 1.5f;
 		HoldingButton holding = Switch<HoldingButton>("Holding", block);
 		Frames();
