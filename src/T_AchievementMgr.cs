@@ -851,20 +851,17 @@ public class T_AchievementMgr : Singleton< T_AchievementMgr >
     public void onLevelMaskClearance(TriggerEvent evt)
     {
         int curLevel = Singleton<T_GameMgr>.Instance.getCurLevelID();
-        // An empty list means this is the first mist clearance. The level ID is added inside the
-        // loop below, not here.
+        // An empty list means this is the first mist clearance. The level ID is recorded here,
+        // whether or not any subtype-0 achievement is still to unlock.
         if (m_MistLevel.Count == 0)
         {
+            addMistClearedLevelID(curLevel);
             List<AchievementInfo> infos = new List<AchievementInfo>();
             if (Singleton<T_ConfigMgr>.Instance.GetAchievementsByTypeAndSubTypes((int)eAchievementType.E_ACHIEVEMENT_MIST, 0, ref infos))
             {
                 foreach (AchievementInfo info in infos)
                 {
-                    // addMistClearedLevelID returns true only the first time a level is added. If
-                    // several subtype-0 achievements are configured, only the first one that is
-                    // not yet unlocked passes this check. The ones after it see the level already
-                    // in the list and are skipped.
-                    if (!IsUnlockedAchievement(info.ID) && addMistClearedLevelID(curLevel))
+                    if (!IsUnlockedAchievement(info.ID))
                     {
                         GetAchievementByID(info.ID);
                     }
@@ -1006,6 +1003,6 @@ public class T_AchievementMgr : Singleton< T_AchievementMgr >
     }
     public int GetCurLevelDeathCnt()
     {
-        return m_iDeathCnt;
+        return m_iCurLevelDeathCnt;
     }
 }

@@ -242,15 +242,15 @@ public class T_RailMgr : Singleton<T_RailMgr>
                 }
             }
 
-            uint achieved_count = 0;
-            uint total_count = 0;
-
-            bool isAchieved = false;
-            bool isInProgress = false;
-
             string content = string.Empty;
             foreach (string item in all_names)
             {
+                uint achieved_count = 0;
+                uint total_count = 0;
+
+                bool isAchieved = false;
+                bool isInProgress = false;
+
                 if (GetAchievementInfo(item, ref content))
                 {
                     GetAchievementStateByString(content, ref isAchieved, ref isInProgress, ref achieved_count, ref total_count);
@@ -542,7 +542,7 @@ public class T_RailMgr : Singleton<T_RailMgr>
     /// Tears down in dependency order: events are unregistered, then the achievement, stats and
     /// player handles are destroyed, and RailFinalize runs last.
     /// </summary>
-    ~T_RailMgr()
+    public override void OnDestroy()
     {
         //在销毁的时候析构掉这些对象
         base.OnDestroy();

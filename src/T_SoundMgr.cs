@@ -77,6 +77,7 @@ public class T_SoundMgr : Singleton<T_SoundMgr>
     public void stopAll()
     {
         AkSoundEngine.StopAll();
+        m_curMusicEvent = null;
     }
 
     //设置音效引擎的开关

@@ -255,7 +255,7 @@ public class T_UIMgr : Singleton<T_UIMgr> {
     //player interrupt current cinematic
     public bool InterruptCinematic()
     {
-        UIBaseController controller = ShowPanel("Cinematic");
+        UIBaseController controller = GetPanel("Cinematic");
         UICinematicController cc = (UICinematicController)controller;
         if (cc != null)
         {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Drives the letterbox bars and a single caption; the text fade and the bar slide are separate
-/// state machines in Update, but both use m_curTime.
+/// state machines in Update, timed by m_curTime and m_curEdgeTime.
 /// </summary>
 public class UICinematicView : UIBaseView
 {
@@ -28,6 +28,7 @@ public class UICinematicView : UIBaseView
     private bool m_bEdgeMoving;
     
     private float m_curTime;
+    private float m_curEdgeTime;
     //停留时间
     private float m_curStayTime;
     //渐变方向，显示或是隐藏
@@ -121,9 +122,7 @@ public class UICinematicView : UIBaseView
         m_UpEdgeTargetPos = new Vector2(m_UpEdgeInitPos.x, m_UpEdgeInitPos.y - m_fEdgeMoveDis);
         m_DownEdgeTargetPos = new Vector2(m_DownEdgeInitPos.x, m_DownEdgeInitPos.y + m_fEdgeMoveDis);
         m_bEdgeMoving = true;
-        // Shares m_curTime with the text fade; starting a bar move while text is fading resets the
-        // text timer too.
-        m_curTime = 0;
+        m_curEdgeTime = 0;
 
     }
 
@@ -136,7 +135,7 @@ public class UICinematicView : UIBaseView
         m_UpEdgeTargetPos = m_UpEdgeInitPos;
         m_DownEdgeTargetPos = m_DownEdgeInitPos;
         m_bEdgeMoving = true;
-        m_curTime = 0;
+        m_curEdgeTime = 0;
     }
 
     // 显示文字
@@ -233,13 +232,11 @@ public class UICinematicView : UIBaseView
         // 处理上下边
         if (m_bEdgeMoving && m_UpEdge != null && m_DownEdge != null)
         {
-            // If the text fade is also running, m_curTime advances twice per frame and both
-            // animations finish early.
-            m_curTime += Time.deltaTime;
-            m_UpEdge.anchoredPosition = Vector2.Lerp(m_UpEdgeStartPos, m_UpEdgeTargetPos, m_curTime / m_fEdgeMovingTime);
-            m_DownEdge.anchoredPosition = Vector2.Lerp(m_DownEdgeStartPos, m_DownEdgeTargetPos, m_curTime / m_fEdgeMovingTime);
+            m_curEdgeTime += Time.deltaTime;
+            m_UpEdge.anchoredPosition = Vector2.Lerp(m_UpEdgeStartPos, m_UpEdgeTargetPos, m_curEdgeTime / m_fEdgeMovingTime);
+            m_DownEdge.anchoredPosition = Vector2.Lerp(m_DownEdgeStartPos, m_DownEdgeTargetPos, m_curEdgeTime / m_fEdgeMovingTime);
 
-            if (m_curTime >= m_fEdgeMovingTime)
+            if (m_curEdgeTime >= m_fEdgeMovingTime)
             {
                 
                 // 设为精确值

@@ -41,6 +41,7 @@ public class UIFullScreenDramaController : UIBaseController
         // Real time is used so the minimum display time still elapses when the game time scale is
         // zero.
         m_fCurShowTime = Time.realtimeSinceStartup;
+        m_bCanClose = false;
 
         // Sound events stay disabled until the fade finishes and the panel closes.
         T_SoundMgr.Instance.setSoundEventEnable(false);

@@ -81,6 +81,7 @@ public class UIFullScreenTipsView : UIBaseView
         }
         m_fStayTime = stayTime;
         m_fFadeTime = fadeTime;
+        m_bStartFading = false;
 
         // Starts the stay timer; in the non-fading branch the same field measures the stay, and
         // once fading it measures the fade.

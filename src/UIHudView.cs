@@ -54,8 +54,8 @@ public class UIHudView : UIBaseView {
 		m_fadeWhite = GameObject.Find("RawImage");
 		if(m_fadeWhite != null)
 		{
-			m_fadeWhite.SetActive(false);
 			m_fadeImage = m_fadeWhite.GetComponentInChildren<RawImage>();
+			m_fadeWhite.SetActive(false);
 		}
 
 		m_LightUI = GameObject.Find("LightUI");

@@ -89,7 +89,7 @@ public class UIPanelLevelSelectView : UIBaseView
 			// Only the sign of the argument is used; each call moves exactly one cell.
 			int _iDir = (int)Mathf.Sign((float)sign);
 			m_vStartPos = m_levelContent.localPosition;
-			m_vEndPos = new Vector3(m_vStartPos.x + _iDir * m_fOffset,m_vStartPos.y,m_vEndPos.z);
+			m_vEndPos = new Vector3(m_vStartPos.x + _iDir * m_fOffset,m_vStartPos.y,m_vStartPos.z);
 			// Real time is used so the slide still runs while timeScale is 0.
 			m_fCurTime = Time.realtimeSinceStartup;
 			m_bMoving = true;

@@ -133,12 +133,30 @@ public class AchievementTests : GameScene
 		AssertNoErrors();
 	}
 
+	// The first mist achievement came back from the platform: the first fog level is still recorded.
+	[Fact]
+	public void FirstMistLevelIsRecordedWhenItsAchievementIsAlreadyUnlocked()
+	{
+		StartAtLevel();
+		DataInfo restored = new DataInfo { m_strFinishedAchievements = "8" };
+		Achievements.initAchievement(ref restored);
+		TriggerEvent cleared = new TriggerEvent(TriggerEvent.EVENT_LEVEL_MASK_CLEARANCE, 0, 0);
+		LoadLevel(11000);
+		Singleton<T_EventMgr>.Instance.dispatchEvent(cleared);
+		LoadLevel(20501);
+		Singleton<T_EventMgr>.Instance.dispatchEvent(cleared);
+		AssertUnlocked(true, 9);
+		Assert.Equal("11000,20501", Save().m_strClearedMistLevels);
+		AssertNoErrors();
+	}
+
 	[Fact]
 	public void LevelRecordsKeepMinAndMaxDeathsAndTimes()
 	{
 		StartAtLevel(20500);
 		Achievements.onDeathByType(eDeathType.E_DEATH_TRAP);
 		Achievements.onDeathByType(eDeathType.E_DEATH_TRAP);
+		Assert.Equal(2, Achievements.GetCurLevelDeathCnt());
 		Seconds(4.5f);
 		int slow = (int)Singleton<T_LevelMgr>.Instance.GetCurLevelLastingTime();
 		Singleton<T_GameMgr>.Instance.LoadNexLevel();
@@ -146,6 +164,7 @@ public class AchievementTests : GameScene
 		Assert.Equal(20501, Singleton<T_GameMgr>.Instance.getCurLevelID());
 
 		LoadLevel(20500);
+		Assert.Equal(0, Achievements.GetCurLevelDeathCnt());
 		Seconds(2.5f);
 		int fast = (int)Singleton<T_LevelMgr>.Instance.GetCurLevelLastingTime();
 		Assert.True(fast < slow);

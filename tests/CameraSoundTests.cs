@@ -91,6 +91,11 @@ public class CameraSoundTests : GameScene
 		LoadLevel(20000);
 		Assert.True(Playing("Play_music_door"));
 		Assert.False(Playing("Play_music_default"));
+		// after stopping everything the same music can be asked for again
+		snd.stopAll();
+		Assert.False(Playing("Play_music_door"));
+		snd.playMusicEventByName("Play_music_door");
+		Assert.True(Playing("Play_music_door"));
 		AssertNoErrors();
 	}
 

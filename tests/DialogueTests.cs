@@ -97,6 +97,24 @@ public class DialogueTests : GameScene
 		AssertNoErrors();
 	}
 
+	// A caption fading in while the letterbox slides in: each keeps its own time.
+	[Fact]
+	public void CaptionFadeAndLetterboxSlideKeepTheirOwnTimes()
+	{
+		StartAtLevel(20000);
+		LevelPart("NPC").SendMessage("OnTriggerEnter2D", PlayerCollider());
+		Transform panel = Panel("Cinematic").transform;
+		RectTransform up = (RectTransform)panel.Find("UpEdge");
+		Text words = panel.Find("Words").GetComponent<Text>();
+		float top = up.anchoredPosition.y;
+		panel.GetComponent<UICinematicView>().showText(6001);
+		Seconds(0.25f);
+		// the slide takes 0.5 s and moves 200, the fade takes 0.5 s
+		Assert.InRange(up.anchoredPosition.y, top - 150f, top - 50f);
+		Assert.InRange(words.color.a, 0.25f, 0.75f);
+		AssertNoErrors();
+	}
+
 	[Fact]
 	public void KeyTipFollowsItsObjectAndTriggerPlaysTheSections()
 	{
@@ -143,6 +161,14 @@ public class DialogueTests : GameScene
 		Assert.Equal(1f, drama.GetComponent<CanvasGroup>().alpha);
 		Seconds(1f);
 		Assert.True(drama.Find("TipsText").gameObject.activeSelf);
+		// shown again with the same controller: its minimum time starts over
+		UIFullScreenDramaController again = (UIFullScreenDramaController)Singleton<T_UIMgr>.Instance.ShowPanel("FullScreenDrama");
+		Assert.Same(Panel("FullScreenDrama"), again);
+		again.SetFullScreenDrama(2001, 2002);
+		Press("Jump");
+		Seconds(0.5f);
+		Assert.Equal(1f, drama.GetComponent<CanvasGroup>().alpha);
+		Seconds(2.6f);
 		Press("Jump");
 		Seconds(0.5f);
 		Assert.InRange(drama.GetComponent<CanvasGroup>().alpha, 0.01f, 0.99f);

@@ -29,10 +29,6 @@ public abstract class GameScene : IDisposable
 	public virtual void Dispose()
 	{
 		Console.SetOut(m_console);
-		// The game shuts the Rail client down in T_RailMgr's finalizer, whenever the GC runs it:
-		// not in the middle of a later test.
-		foreach (T_RailMgr rail in UnityEngine.Object.FindObjectsOfType<T_RailMgr>())
-			GC.SuppressFinalize(rail);
 		UnityHost.Reset();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
 	}

@@ -139,6 +139,11 @@ public class PlatformTests : GameScene
 		Frames();
 		Assert.True(UnityHost.QuitRequested);
 		Assert.Equal(2, RailStat(T_AchievementMgr.STATS_TRIGGER_BED_CNT));
+		// Unity destroys the managers as it quits: the Rail client is shut down then
+		Assert.True(RailStub.Initialized);
+		UnityEngine.Object.Destroy(Singleton<T_RailMgr>.Instance.gameObject);
+		Frames();
+		Assert.False(RailStub.Initialized);
 		AssertNoErrors();
 	}
 
