@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 14: T_AchievementMgr's rules, the unlocked list in the save, the pop-up, per-level records.
+// T_AchievementMgr's rules, the unlocked list in the save, the pop-up, per-level records.
 public class AchievementTests : GameScene
 {
 	static T_AchievementMgr Achievements { get { return Singleton<T_AchievementMgr>.Instance; } }

@@ -24,7 +24,7 @@ public class BootTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 1, editor start: the level and the roles already in the scene are picked up, no splash,
+	// Editor start: the level and the roles already in the scene are picked up, no splash,
 	// and the level never ends.
 	[Fact]
 	public void EditorStartPicksUpTheLevelInTheScene()
@@ -53,7 +53,7 @@ public class BootTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 30: UpdateLanguage switches the splash title and the words the game shows.
+	// UpdateLanguage switches the splash title and the words the game shows.
 	[Fact]
 	public void LanguageSwitchesLogoAndWords()
 	{

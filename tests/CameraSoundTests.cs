@@ -1,8 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 27 (cameras; CameraTree runs in LevelScriptTests' Level_2010), job 28 (T_SoundMgr) and
-// AnimSoundPlayer of job 29.
+// Cameras (CameraTree runs in LevelScriptTests' Level_2010), T_SoundMgr and AnimSoundPlayer.
 public class CameraSoundTests : GameScene
 {
 	static void Near(Vector3 expected, Vector3 actual)

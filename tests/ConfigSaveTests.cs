@@ -4,7 +4,7 @@ using Xunit;
 
 public class ConfigSaveTests : GameScene
 {
-	// Job 15: a level reached, an item picked up and its achievement unlocked are saved; a fresh
+	// A level reached, an item picked up and its achievement unlocked are saved; a fresh
 	// start (new scene, same save folder) continues there with that bag and that unlocked list.
 	[Fact]
 	public void FreshStartContinuesWithTheSavedLevelBagAndAchievements()

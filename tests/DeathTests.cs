@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-// Job 4: deaths and the respawn (T_LevelMgr.PrepareToRespawn, the corpse's movie end, Respawn and
+// Deaths and the respawn (T_LevelMgr.PrepareToRespawn, the corpse's movie end, Respawn and
 // the dead transfer back), on Level_20500 (player and shadow).
 public class DeathTests : GameScene
 {

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-// Job 12: dialogue (LevelTriggerForDrama, LevelTriggerObjByKey, UICinematic*, UITips*);
-// job 13: the full-screen drama and tips that open a level.
+// Dialogue (LevelTriggerForDrama, LevelTriggerObjByKey, UICinematic*, UITips*) and the
+// full-screen drama and tips that open a level.
 public class DialogueTests : GameScene
 {
 	static string Caption()

@@ -9,7 +9,7 @@ public class FlowTests : GameScene
 		return Singleton<T_UIMgr>.Instance.GetPanel("Hud").transform.Find(name).gameObject.activeSelf;
 	}
 
-	// Job 2: each camera mode, the roles at their spawn points, the HUD for the level, the opening
+	// Each camera mode, the roles at their spawn points, the HUD for the level, the opening
 	// drama or tips, progress saved.
 	[Fact]
 	public void LevelsLoadWithTheirCameraHudAndOpening()
@@ -70,7 +70,7 @@ public class FlowTests : GameScene
 		Assert.True(T_LevelMgr.m_playerInst.activeSelf);
 	}
 
-	// Job 6: the lamp shows the doors; both roles in their doors end the level: door effect, all
+	// The lamp shows the doors; both roles in their doors end the level: door effect, all
 	// death markers, input locked, the next level after 2.5 s, the level's stats saved.
 	[Fact]
 	public void BothRolesInTheirDoorsLeadToTheNextLevel()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 11: the HUD (UIHudController / UIHudView) as T_LevelMgr drives it.
+// The HUD (UIHudController / UIHudView) as T_LevelMgr drives it.
 public class HudTests : GameScene
 {
 	// Counts the events it listens to (T_EventMgr calls the named method by SendMessage).

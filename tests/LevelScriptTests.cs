@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 26: each level's script on its own level (and CameraTree's messages on Level_2010).
+// Each level's script on its own level (and CameraTree's messages on Level_2010).
 public class LevelScriptTests : GameScene
 {
 	static void Enter(string path) { LevelPart(path).SendMessage("OnTriggerEnter2D", PlayerCollider()); }

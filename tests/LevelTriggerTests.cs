@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-// Job 25: level triggers.
+// Level triggers.
 public class LevelTriggerTests : GameScene
 {
 	class Probe : MonoBehaviour { public int n; void onTrigger() { n++; } }

@@ -6,7 +6,7 @@ using Xunit;
 
 public class MenuTests : GameScene
 {
-	// Job 9: Esc opens and closes the pause menu (time stopped, input locked); continue, level
+	// Esc opens and closes the pause menu (time stopped, input locked); continue, level
 	// select and back, exit (the platform's stats flushed, then quit). Esc does nothing while an
 	// opening drama shows.
 	[Fact]
@@ -63,7 +63,7 @@ public class MenuTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 10: the strip starts at the current level, pictures for cleared levels only, moves one
+	// The strip starts at the current level, pictures for cleared levels only, moves one
 	// level a button press or stick push (not while sliding), the page label follows, Submit loads.
 	[Fact]
 	public void LevelSelect()

@@ -18,7 +18,7 @@ public class MonsterTests : GameScene
 		return PoolManager.Pools[pool].prefabPools[pool].spawned;
 	}
 
-	// Job 19: the walking monster of level 20501 walks, turns at LevelTriggerTurnTo, stops at a
+	// The walking monster of level 20501 walks, turns at LevelTriggerTurnTo, stops at a
 	// wall until its leg ends and turns away, is stomped once by a role on its head, kills a role.
 	[Fact]
 	public void WalkingMonsterWalksTurnsIsStompedOnceAndKills()
@@ -69,7 +69,7 @@ public class MonsterTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 19: the jumping monster's jump step runs until it lands, then it idles and jumps back;
+	// The jumping monster's jump step runs until it lands, then it idles and jumps back;
 	// the ground it still touches before it leaves does not end the step.
 	[Fact]
 	public void JumpingMonsterStepEndsOnLanding()
@@ -104,7 +104,7 @@ public class MonsterTests : GameScene
 		return group;
 	}
 
-	// Job 20: groups spawn in order from their pools up to existCnt; the destroy door despawns
+	// Groups spawn in order from their pools up to existCnt; the destroy door despawns
 	// a monster and the freed slot lets the next group's monster out.
 	[Fact]
 	public void BornDoorSpawnsGroupsInOrderWithinExistCntAndDestroyDoorFreesASlot()
@@ -135,7 +135,7 @@ public class MonsterTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 20: a door started by its trigger spawns once triggered, its monster facing as TowardsLeft
+	// A door started by its trigger spawns once triggered, its monster facing as TowardsLeft
 	// says.
 	[Fact]
 	public void BornDoorStartedByTriggerFacesItsMonsters()
@@ -154,7 +154,7 @@ public class MonsterTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 21: T_ObjectCreatorMgr spawns a pooled star that rises out of reach, falls back below its
+	// T_ObjectCreatorMgr spawns a pooled star that rises out of reach, falls back below its
 	// start and can then be picked up (item 2), going back to the pool.
 	[Fact]
 	public void PooledStarFliesThenCanBePickedUp()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using P = GamePrefabs;
 
-// Job 24 (platforms) and job 29 (helpers): pieces built as their prefabs would be, inside a level.
+// Platforms and helpers: pieces built as their prefabs would be, inside a level.
 public class PlatformPieceTests : GameScene
 {
 	class Probe : MonoBehaviour { public int n; void On() { n++; } }
@@ -187,7 +187,7 @@ public class PlatformPieceTests : GameScene
 		AssertNoErrors();
 	}
 
-	// Job 29: AnimationEndMsg, MeshRendererLayer (SMAlphaFade runs in the platform tests).
+	// Helpers: AnimationEndMsg, MeshRendererLayer (SMAlphaFade runs in the platform tests).
 	[Fact]
 	public void HelpersHideSendAndSort()
 	{

@@ -6,7 +6,7 @@ using Steamworks;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 and 18 and the local save: stats and achievements through T_PlatformSDKMgr, read back
+// Steam, Rail and the local save: stats and achievements through T_PlatformSDKMgr, read back
 // from the stand-ins' tables.
 public class PlatformTests : GameScene
 {

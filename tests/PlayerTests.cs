@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-// Job 3: player control through the level's own player (T_LevelMgr) and its ground probe.
+// Player control through the level's own player (T_LevelMgr) and its ground probe.
 public class PlayerTests : GameScene
 {
 	// The role of a loaded level, with its body, animator and controller.

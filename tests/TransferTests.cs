@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 5: the portal (SMPortal) and the transfer curve (TransferBezier) T_LevelMgr drives.
+// The portal (SMPortal) and the transfer curve (TransferBezier) T_LevelMgr drives.
 public class TransferTests : GameScene
 {
 	// A portal in the level (0.5 s delay) with its destination.
