@@ -218,13 +218,13 @@ public class MaskController : MonoBehaviour {
 			// is 254*254 = 64516 texels; 32258 cleared gives 50.
 			float percent = (clearedCnt*100)/((textureWidth - 2 * m_iWidthOffset) *(textureHeight - 2 * m_iHeightOffset));
 			int percentage = Mathf.Min(100,(int)percent);
-			int percentLeft = 0;
+			int clearedRate = 0;
 			if(Singleton<T_LevelMgr>.Instance)
 			{
-				percentLeft = Singleton<T_LevelMgr>.Instance.UpdateMaskRate(percentage);
+				clearedRate = Singleton<T_LevelMgr>.Instance.UpdateMaskRate(percentage);
 				// The event fires once, when the level manager's returned rate reaches 100;
 				// isClear then stops later reports.
-				if(percentLeft >= 100)
+				if(clearedRate >= 100)
 				{
 					isClear = true;
 					//every mask is cleared. 

@@ -46,7 +46,7 @@ public class MonsterNormal : BTContext {
 		}
 	}
 
-	public override void onMove(float MoveDis) {
+	public override void onMove(float fSpeed) {
 		// Facing is opposite the sign of scale.x, so positive scale walks toward negative x.
 		float direction = -1.0f * Mathf.Sign(transform.localScale.x);
 		Vector2 collCenter = m_collider.bounds.center;
@@ -60,11 +60,11 @@ public class MonsterNormal : BTContext {
 		if(colliders.Length > 0) {return;}
 
 		if(m_rigidbody != null) {
-			m_rigidbody.velocity = new Vector2(MoveDis * direction, m_rigidbody.velocity.y);
+			m_rigidbody.velocity = new Vector2(fSpeed * direction, m_rigidbody.velocity.y);
 		}
 		
 		if(m_animator != null) {
-			m_animator.SetFloat("Speed", MoveDis);
+			m_animator.SetFloat("Speed", fSpeed);
 		}
 	}
 

@@ -16,8 +16,8 @@ public class MoveToTargetPlatform : SMPlatform, ITriggerTarget {
 	private Vector3 m_vInitPos;
 	private bool m_bMoving;
 	private Vector3 m_vStartPos;
-	private float m_fCurTime0;
-	private float m_fCurTime1;
+	private float m_fMovingTime0;
+	private float m_fMovingTime1;
 	private float m_fCurMovingDis;
 	private float m_fTimeCounter;
 	private float m_fMovingTime;
@@ -41,24 +41,24 @@ public class MoveToTargetPlatform : SMPlatform, ITriggerTarget {
 			{
 				return;
 			}
-			if(m_fTimeCounter < m_fDelayTime + m_fCurTime0)
+			if(m_fTimeCounter < m_fDelayTime + m_fMovingTime0)
 			{
 				// Legs shorter than 0.01 seconds are skipped so the Lerp never divides by a
 				// near-zero time.
-				if(m_fCurTime0 >= 0.01f)
+				if(m_fMovingTime0 >= 0.01f)
 				{
-					transform.position = Vector3.Lerp(m_vStartPos, m_vTargetPos0, (m_fTimeCounter - m_fDelayTime) / m_fCurTime0);
+					transform.position = Vector3.Lerp(m_vStartPos, m_vTargetPos0, (m_fTimeCounter - m_fDelayTime) / m_fMovingTime0);
 				}
 			}
-			else if(m_fTimeCounter < m_fDelayTime + m_fCurTime0 + m_fCurTime1)
+			else if(m_fTimeCounter < m_fDelayTime + m_fMovingTime0 + m_fMovingTime1)
 			{
-				if(m_fCurTime1 >= 0.01f)
+				if(m_fMovingTime1 >= 0.01f)
 				{
-					transform.position = Vector3.Lerp(m_vTargetPos0, m_vTargetPos1, (m_fTimeCounter - m_fDelayTime - m_fCurTime0) / m_fCurTime1);
+					transform.position = Vector3.Lerp(m_vTargetPos0, m_vTargetPos1, (m_fTimeCounter - m_fDelayTime - m_fMovingTime0) / m_fMovingTime1);
 				}
 			}
 			// Snaps to the exact target at the end, because Lerp frames can stop short of it.
-			if(m_fTimeCounter > m_fDelayTime + m_fCurTime0 + m_fCurTime1)
+			if(m_fTimeCounter > m_fDelayTime + m_fMovingTime0 + m_fMovingTime1)
 			{
 				transform.position = m_vTargetPos1;
 				m_bMoving = false;
@@ -89,11 +89,11 @@ public class MoveToTargetPlatform : SMPlatform, ITriggerTarget {
 		m_fDistance0 = Vector3.Distance(m_vStartPos, m_vTargetPos0);
 		m_fDistance1 = Vector3.Distance(m_vTargetPos0, m_vTargetPos1);
 		
-		m_fCurTime0 = m_fDistance0 / m_fSpeed;
-		m_fCurTime1 = m_fDistance1 / m_fSpeed;
+		m_fMovingTime0 = m_fDistance0 / m_fSpeed;
+		m_fMovingTime1 = m_fDistance1 / m_fSpeed;
 		// A target already within about 0.01 seconds of travel is ignored and the platform stays
 		// still.
-		if(m_fCurTime0 + m_fCurTime1 <= 0.01f)
+		if(m_fMovingTime0 + m_fMovingTime1 <= 0.01f)
 		{
 			return;
 		}

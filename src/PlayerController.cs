@@ -60,9 +60,8 @@ public class PlayerController : MonoBehaviour
 		m_fAutoJumpForce = fForce;
 	}
 
-	public void setInputState(bool bInput){
-		// True means input is blocked, despite the parameter name.
-		m_bNoInput = bInput;
+	public void setInputState(bool bNoInput){
+		m_bNoInput = bNoInput;
 		if(m_bNoInput){
 			m_Character.stopPlayer();
 		}

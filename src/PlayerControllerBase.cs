@@ -543,9 +543,9 @@ public class PlayerControllerBase : MonoBehaviour
             theScale.x *= -1;
             m_particles[i].transform.localScale = theScale;
 
-            Quaternion eulerAngles = m_particles[i].transform.localRotation;
-            eulerAngles.z *= -1;
-            m_particles[i].transform.localRotation = eulerAngles;
+            Quaternion rotation = m_particles[i].transform.localRotation;
+            rotation.z *= -1;
+            m_particles[i].transform.localRotation = rotation;
         }
     }
 

@@ -12,8 +12,8 @@ public class SpawnStar : MonoBehaviour {
 	public int					m_iItemID = 10101;
 	public int					m_iItemCnt = 1;		
 
-	private Vector3				m_fMoveSpeed;
-	private Vector3				m_fGravitySpeed = Vector3.zero;
+	private Vector3				m_vMoveSpeed;
+	private Vector3				m_vGravitySpeed = Vector3.zero;
 	private float				m_fLastingTime;
 	private float				m_fStandardAngle = 90f;
 	private Vector3				m_fCurAngle;
@@ -32,10 +32,10 @@ public class SpawnStar : MonoBehaviour {
 
 		// Fall speed grows linearly with flight time, so the path is a parabola; time resets on
 		// each launch.
-		m_fGravitySpeed.y = m_fGravity * (m_fLastingTime += Time.fixedDeltaTime);
+		m_vGravitySpeed.y = m_fGravity * (m_fLastingTime += Time.fixedDeltaTime);
 
-		transform.Translate(m_fMoveSpeed * Time.fixedDeltaTime);
-		transform.Translate(m_fGravitySpeed * Time.fixedDeltaTime);
+		transform.Translate(m_vMoveSpeed * Time.fixedDeltaTime);
+		transform.Translate(m_vGravitySpeed * Time.fixedDeltaTime);
 
 		var pos = transform.position;
 		// The collider stays off while rising so the star cannot be grabbed at the spawn point; it
@@ -62,7 +62,7 @@ public class SpawnStar : MonoBehaviour {
 		// Angle is 90 plus or minus the offset, e.g. 85 or 95 degrees, so the star tilts slightly
 		// left or right of straight up.
 		m_fAngle = m_fStandardAngle - (randomDir() * m_fAngleOffset);
-		m_fMoveSpeed = Quaternion.Euler(new Vector3(0f, 0f, m_fAngle)) * Vector3.right * m_fForce;
+		m_vMoveSpeed = Quaternion.Euler(new Vector3(0f, 0f, m_fAngle)) * Vector3.right * m_fForce;
 		m_bStartLaunch = true;
 	}
 

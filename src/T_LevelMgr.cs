@@ -59,7 +59,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     private int                         m_iCurLightPoints;
     private int                         m_iMaxLightPoints;
     private int                         m_iMSecPerPoint;  
-    private int                         m_iMUpdateLightSec;
+    private int                         m_iUpdateLightMSec;
     private int                         m_iMaxLightCnt;
     private int                         m_iCurLightCnt;
 	
@@ -576,11 +576,11 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     }
    
     // light
-    public void SetLightParam(int maxPoints, int pointsPerStar, int secPerPoint, int updateLightSec)
+    public void SetLightParam(int maxPoints, int pointsPerStar, int mSecPerPoint, int updateLightMSec)
     {
         m_iMaxLightPoints = maxPoints;
-        m_iMSecPerPoint = secPerPoint;
-        m_iMUpdateLightSec = updateLightSec;
+        m_iMSecPerPoint = mSecPerPoint;
+        m_iUpdateLightMSec = updateLightMSec;
     }
 
     public bool isDying()
@@ -717,7 +717,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
 		
 		Singleton<T_SoundMgr>.Instance.playSoundEventByName(m_strDeathAudio);
         // Passing true here is what the death and win paths use to lock movement; Respawn passes
-        // false to hand control back. The flag seems to mean "input blocked".
+        // false to hand control back.
         Singleton<T_LevelMgr>.Instance.SetPlayerInputState(true);
 
         if (T_UtilityMgr.isPlayer(tag) && m_playerInst != null)
@@ -1027,16 +1027,16 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
         }
     }
 
-    public void SetPlayerInputState(bool bInput)
+    public void SetPlayerInputState(bool bNoInput)
     {
         if (m_playerController != null)
         {
-            m_playerController.setInputState(bInput);
+            m_playerController.setInputState(bNoInput);
         }
 
         if (m_shadowController != null)
         {
-            m_shadowController.setInputState(bInput);
+            m_shadowController.setInputState(bNoInput);
         }
     }
 
@@ -1187,9 +1187,9 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
             {
                 decLighting();
             }
-            // The interval is in milliseconds despite the field name, so 500 gives a 0.5 s wait. A
+            // The interval is in milliseconds, so 500 gives a 0.5 s wait. A
             // value of 0 yields every frame.
-            yield return new WaitForSeconds(m_iMUpdateLightSec / 1000.0f);
+            yield return new WaitForSeconds(m_iUpdateLightMSec / 1000.0f);
         }
     }
 
@@ -1198,7 +1198,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
         // Integer division: points lost per tick is the tick length over the cost of one point,
         // e.g. 500 / 200 = 2. A tick shorter than one point's duration loses nothing, and
         // m_iMSecPerPoint of 0 throws.
-        int dec = m_iMUpdateLightSec / m_iMSecPerPoint;
+        int dec = m_iUpdateLightMSec / m_iMSecPerPoint;
         m_iCurLightPoints -= dec;
         m_iCurLightPoints = (m_iCurLightPoints < 0) ? 0 : m_iCurLightPoints;
         

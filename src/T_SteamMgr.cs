@@ -223,10 +223,10 @@ public class T_SteamMgr : Singleton<T_SteamMgr> {
 
 		//获取当前最身的关卡
 		int maxLevel = 0;
-		bool status = SteamUserStats.GetStat(T_AchievementMgr.STATS_MAX_LEVEL, out maxLevel);
+		bool maxLevelStatus = SteamUserStats.GetStat(T_AchievementMgr.STATS_MAX_LEVEL, out maxLevel);
 		// The furthest level is raised only when the config says the stored level lies behind the
 		// current one, so replaying an earlier level never lowers it.
-		if (status && Singleton<T_ConfigMgr>.Instance.IsBehindLevel(maxLevel,curLevel)) {
+		if (maxLevelStatus && Singleton<T_ConfigMgr>.Instance.IsBehindLevel(maxLevel,curLevel)) {
 
 			//更新历史达到的最大的关卡
 			SteamUserStats.SetStat(T_AchievementMgr.STATS_MAX_LEVEL, curLevel);
@@ -238,15 +238,15 @@ public class T_SteamMgr : Singleton<T_SteamMgr> {
 
 		// Per-level stats are keyed by base name plus level number, e.g. base + 3 for level 3, so
 		// each level needs its own stat defined on Steam.
-		bool status2 = SteamUserStats.GetStat(T_AchievementMgr.STATS_DEATH_CNT_MIN + curLevel, out minDeathCount);
-		if (status2) {
+		bool minDeathStatus = SteamUserStats.GetStat(T_AchievementMgr.STATS_DEATH_CNT_MIN + curLevel, out minDeathCount);
+		if (minDeathStatus) {
 			//更新双方的最大和最小值,-1表示历史没有记录
 			if (curDeathCnt < minDeathCount || minDeathCount == -1) {
 				SteamUserStats.SetStat (T_AchievementMgr.STATS_DEATH_CNT_MIN + curLevel, curDeathCnt);
 			}
 		}
-		bool status3 = SteamUserStats.GetStat(T_AchievementMgr.STATS_DEATH_CNT_MAX + curLevel, out maxDeathCount);
-		if (status3) {
+		bool maxDeathStatus = SteamUserStats.GetStat(T_AchievementMgr.STATS_DEATH_CNT_MAX + curLevel, out maxDeathCount);
+		if (maxDeathStatus) {
 			if (curDeathCnt > maxDeathCount || maxDeathCount == -1) {
 				SteamUserStats.SetStat (T_AchievementMgr.STATS_DEATH_CNT_MAX + curLevel, curDeathCnt);
 			}
@@ -256,16 +256,16 @@ public class T_SteamMgr : Singleton<T_SteamMgr> {
 		int minClearanceTime = 0;
 		int maxClearanceTime = 0;
 		
-		bool status4 = SteamUserStats.GetStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + curLevel, out minClearanceTime);
-		if (status4) {
+		bool minTimeStatus = SteamUserStats.GetStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + curLevel, out minClearanceTime);
+		if (minTimeStatus) {
 			// timeLasting follows the same -1 rule as death counts; min and max are tracked
 			// independently, so a single run can set both.
 			if (timeLasting < minClearanceTime || minClearanceTime == -1) {
 				SteamUserStats.SetStat (T_AchievementMgr.STATS_CLEARANCE_TIME_MIN + curLevel, timeLasting);
 			}
 		}
-		bool status5 = SteamUserStats.GetStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + curLevel, out maxClearanceTime);
-		if (status5) {
+		bool maxTimeStatus = SteamUserStats.GetStat(T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + curLevel, out maxClearanceTime);
+		if (maxTimeStatus) {
 			if (timeLasting > maxClearanceTime || maxClearanceTime == -1) {
 				SteamUserStats.SetStat (T_AchievementMgr.STATS_CLEARANCE_TIME_MAX + curLevel, timeLasting);
 			}

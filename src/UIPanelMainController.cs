@@ -6,16 +6,16 @@ using UnityStandardAssets.CrossPlatformInput;
 /// </summary>
 public class UIPanelMainController : UIBaseController
 {
-    private UIPanelMainView m_HV;
+    private UIPanelMainView m_view;
     private int m_iCurIndex;
     private bool m_bKeyReady = true;
 
     void Start()
     {
-        m_HV = (UIPanelMainView) m_viewer;
-        if (m_HV != null)
+        m_view = (UIPanelMainView) m_viewer;
+        if (m_view != null)
         {
-            m_HV.setTips(T_LevelMgr.Instance.GetCurLevelTips());
+            m_view.setTips(T_LevelMgr.Instance.GetCurLevelTips());
         }
         m_iCurIndex = 0;
     }
@@ -78,7 +78,7 @@ public class UIPanelMainController : UIBaseController
 
     private void ChooseOptionByIndex(int index)
     {
-        if (m_iCurIndex == index || index < 0 || (m_HV != null && index >= m_HV.getToggleCnt()))
+        if (m_iCurIndex == index || index < 0 || (m_view != null && index >= m_view.getToggleCnt()))
         {
             return;
         }
@@ -88,9 +88,9 @@ public class UIPanelMainController : UIBaseController
 
     private void setOptionByIndex(int index)
     {
-        if (m_HV != null)
+        if (m_view != null)
         {
-            if (m_HV.chooseOptionByIndex(index))
+            if (m_view.chooseOptionByIndex(index))
             {
                 m_iCurIndex = index;
             }

@@ -17,10 +17,10 @@ public class UITipsController : UIBaseController
 		{
 			// The prefab's scale is saved before reparenting so SetParent cannot change its
 			// on-screen size.
-			Vector3 tempPos = tipObj.transform.localScale;
+			Vector3 scale = tipObj.transform.localScale;
 			tipObj.transform.SetParent(m_viewer.transform);
 			tipObj.transform.localPosition = pos;
-			tipObj.transform.localScale = tempPos;
+			tipObj.transform.localScale = scale;
 			UnityEngine.UI.Text tips = tipObj.GetComponent<UnityEngine.UI.Text>();
 			if(tips)
 			{

@@ -30,7 +30,7 @@ namespace AI.Context
         }
 
         // 通知移动
-        public virtual void onMove(float dis)
+        public virtual void onMove(float fSpeed)
         {
 
         }

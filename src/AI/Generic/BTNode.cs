@@ -34,8 +34,8 @@ namespace AI.Generic
         public void ReadJson(JsonData json)
         {
             m_strType = json["type"].ToString();
-            JsonData argbtn = json["arg"];
-            for (int i = 0; i < argbtn.Count; ++i)
+            JsonData args = json["arg"];
+            for (int i = 0; i < args.Count; ++i)
             {
             }
 
@@ -46,9 +46,9 @@ namespace AI.Generic
             FieldInfo[] infos = t.GetFields();
             foreach (var info in infos)
             {
-                if(argbtn.Keys.Contains(info.Name))
+                if(args.Keys.Contains(info.Name))
                 {
-                    JsonData arg = argbtn[info.Name];
+                    JsonData arg = args[info.Name];
                     string value = arg.IsDouble ? ((double)arg).ToString(CultureInfo.InvariantCulture) : arg.ToString();
                     object newValue = null;
                     if(info.FieldType == typeof(int))
