@@ -134,7 +134,7 @@ public class T_AchievementMgr : Singleton< T_AchievementMgr >
         string[] mistLevels = Singleton<T_ConfigMgr>.Instance.GetMistList();
         for (int i = 0; i < mistLevels.Length; i++)
         {
-            if(!isInMistClearedList(int.Parse(mistLevels[i].ToString())))
+            if(!isInMistClearedList(int.Parse(mistLevels[i])))
             {
                 return false;
             }
@@ -537,7 +537,7 @@ public class T_AchievementMgr : Singleton< T_AchievementMgr >
                     bool isDone = true;
                     for(int i = 0; i < length; i++)
                     {
-                        if(!Singleton<T_ItemMgr>.Instance.isItemEnough((int)info.Items[i].ID, info.Items[i].Count))
+                        if(!Singleton<T_ItemMgr>.Instance.isItemEnough(info.Items[i].ID, info.Items[i].Count))
                         {
                             isDone = false;
                             break;

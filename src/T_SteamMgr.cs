@@ -150,7 +150,7 @@ public class T_SteamMgr : Singleton<T_SteamMgr> {
 			// An achievement config without a name is skipped, since Steam looks achievements up
 			// by name.
 			if(info.Name != null && info.Name != string.Empty){
-				bool result =SteamUserStats.IndicateAchievementProgress(info.Name,(uint)curValue,(uint)maxValue);
+				bool result =SteamUserStats.IndicateAchievementProgress(info.Name,curValue,maxValue);
 				if(result){
                     Debug.logger.Log("AsyncTriggerAchievementProgress success id = " + id + " curValue = " + curValue + " maxValue = " + maxValue);
 
