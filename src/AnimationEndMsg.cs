@@ -21,7 +21,6 @@ public class AnimationEndMsg : SMComponent
 
 	void sendMsg()
 	{
-		TriggerEvent tempEvent = new TriggerEvent(m_strEventName, 0, 0);
-		Singleton<T_EventMgr>.Instance.dispatchEvent(tempEvent);
+		Singleton<T_EventMgr>.Instance.dispatchEvent(new TriggerEvent(m_strEventName, 0, 0));
 	}
 }

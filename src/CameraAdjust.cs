@@ -16,15 +16,11 @@ public class CameraAdjust : MonoBehaviour
 
 	void UpdateFOV()
 	{
-		float FOV = GetComponent<Camera>().orthographicSize;
-
 		float curAspectRatio = (float)Screen.width / (float)Screen.height;
 		
 		// Keeps the visible world width at devWidth. orthographicSize is half the height, so at
 		// 16:9 the view is 19.2/1.778 = 10.8 tall, giving a size of 5.4.
-		FOV = devWidth / (2f * curAspectRatio);
-
-		GetComponent<Camera>().orthographicSize = FOV;
+		GetComponent<Camera>().orthographicSize = devWidth / (2f * curAspectRatio);
 	}
 
 	void onAdjustCamera(TriggerEvent evt)

@@ -35,11 +35,7 @@ public class PlayerController : MonoBehaviour
 		
 		bool crouch = false;
 
-		string strAxisHrzt = "";
-
-		strAxisHrzt = "HorizontalXBox";
-
-		float fHrztAxis = CrossPlatformInputManager.GetAxis(strAxisHrzt);	//搖桿的 X軸
+		float fHrztAxis = CrossPlatformInputManager.GetAxis("HorizontalXBox");	//搖桿的 X軸
 		// Gamepad axis wins; keyboard axis is read only when the stick is inside the 0.2 dead
 		// zone.
 		if(Mathf.Abs(fHrztAxis) < 0.2f) {

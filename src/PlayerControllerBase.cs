@@ -140,9 +140,8 @@ public class PlayerControllerBase : MonoBehaviour
 
     public void updatePlayerOffset()
     {
-        Vector3 vec3Scale = transform.localScale;
         // For example, an offset of 0.1 with localScale.x 1.5 (or -1.5 facing left) gives 0.15.
-        m_fCurOffsetX = m_fOverlapOffsetX * Mathf.Abs(vec3Scale.x);
+        m_fCurOffsetX = m_fOverlapOffsetX * Mathf.Abs(transform.localScale.x);
     }
 
     public void setSitState(bool bSit)

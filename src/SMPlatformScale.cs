@@ -70,8 +70,7 @@ public class SMPlatformScale : SMPlatform
 	{
 		if( m_bSendMsg )
 		{	
-			TriggerEvent evt = new TriggerEvent( TriggerEvent.EVENT_PLATFORM_SCALE_END );
-			Singleton<T_EventMgr>.Instance.dispatchEvent( evt );
+			Singleton<T_EventMgr>.Instance.dispatchEvent( new TriggerEvent( TriggerEvent.EVENT_PLATFORM_SCALE_END ) );
 		}
 	}
 	

@@ -79,7 +79,6 @@ public class SpawnStar : MonoBehaviour {
 	}	
 
 	private int randomDir() {
-		int temp = Random.Range(0, 10);
-		return temp < 5 ? 1 : -1;
+		return Random.Range(0, 10) < 5 ? 1 : -1;
 	}
 }

@@ -34,7 +34,6 @@ public class SwitchTarget : SMComponent, ITriggerTarget {
 	public void DoExitTrigger(){}
 
 	void sendSwithTargetMsg() {
-		TriggerEvent evt = new TriggerEvent(TriggerEvent.EVENT_SWITCH_TARGET, 0, 0);
-		Singleton<T_EventMgr>.Instance.dispatchEvent(evt);
+		Singleton<T_EventMgr>.Instance.dispatchEvent(new TriggerEvent(TriggerEvent.EVENT_SWITCH_TARGET, 0, 0));
 	}
 }

@@ -122,14 +122,14 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
 			m_playerInst.transform.position = evt.vTargetPoint;
 			StartCoroutine(PlayerTransferEnd(m_fTransferDelayTime));
 			StartCoroutine(TransferShowPlayerDelay(0.5f));
-			GameObject eft = GameObject.Instantiate(Resources.Load(m_strTeleportEffectPath), m_playerInst.transform.position, Quaternion.identity) as GameObject;
+			GameObject.Instantiate(Resources.Load(m_strTeleportEffectPath), m_playerInst.transform.position, Quaternion.identity);
 		}
 		else if(T_UtilityMgr.isShadow(evt.strValue))
 		{
 			m_shadowInst.transform.position = evt.vTargetPoint;
 			StartCoroutine(ShadowTransferEnd(m_fTransferDelayTime));
 			StartCoroutine(TransferShowShadowDelay(0.5f));
-			GameObject eft = GameObject.Instantiate(Resources.Load(m_strTeleportEffectPath), m_shadowInst.transform.position, Quaternion.identity) as GameObject;
+			GameObject.Instantiate(Resources.Load(m_strTeleportEffectPath), m_shadowInst.transform.position, Quaternion.identity);
 		}
 	}
 	
@@ -142,14 +142,14 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
 			m_playerInst.transform.position = evt.vTargetPoint;
 			m_playerInst.SetActive(true);
 			StartCoroutine(PlayerTransferEnd(m_fTransferDelayTime));
-			GameObject eft = GameObject.Instantiate(Resources.Load(m_strPlayerBornEffectPath), m_playerInst.transform.position, Quaternion.identity) as GameObject;
+			GameObject.Instantiate(Resources.Load(m_strPlayerBornEffectPath), m_playerInst.transform.position, Quaternion.identity);
 		}
 		else if(T_UtilityMgr.isShadow(evt.strValue))
 		{
 			m_shadowInst.transform.position = evt.vTargetPoint;
 			m_shadowInst.SetActive(true);
 			StartCoroutine(ShadowTransferEnd(m_fTransferDelayTime));
-			GameObject eft = GameObject.Instantiate(Resources.Load(m_strShadowBornEffectPath), m_shadowInst.transform.position, Quaternion.identity) as GameObject;
+			GameObject.Instantiate(Resources.Load(m_strShadowBornEffectPath), m_shadowInst.transform.position, Quaternion.identity);
 		}
 	}
 	
@@ -495,8 +495,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
                     UpdateLightUI();
                     // Fogless levels send -1 so the HUD can hide the fog rate. Foggy levels start
                     // at 0 percent.
-                    int tempRate = curLevel.IsUseFog ? 0 : -1;
-                    UpdateMaskRate(tempRate);
+                    UpdateMaskRate(curLevel.IsUseFog ? 0 : -1);
                     UpdateDeathCnt();
                 }
 
@@ -743,7 +742,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
             {
                 m_playerDeathInst.transform.position = m_playerInst.transform.position;
                 m_playerDeathInst.transform.localScale = m_playerInst.transform.localScale;
-				GameObject eft = GameObject.Instantiate(Resources.Load(m_strPlayerDeathEffectPath), m_playerDeathInst.transform.position, Quaternion.identity) as GameObject;
+				GameObject.Instantiate(Resources.Load(m_strPlayerDeathEffectPath), m_playerDeathInst.transform.position, Quaternion.identity);
             }
         }
 
@@ -775,7 +774,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
 			{
 				m_shadowDeathInst.transform.position = m_shadowInst.transform.position;
 				m_shadowDeathInst.transform.localScale = m_shadowInst.transform.localScale;
-				GameObject eft = GameObject.Instantiate(Resources.Load(m_strPlayerDeathEffectPath), m_shadowDeathInst.transform.position, Quaternion.identity) as GameObject;
+				GameObject.Instantiate(Resources.Load(m_strPlayerDeathEffectPath), m_shadowDeathInst.transform.position, Quaternion.identity);
 			}
         }
     }
@@ -1022,8 +1021,7 @@ public class T_LevelMgr : Singleton<T_LevelMgr>
     {
         if (m_hudController != null)
         {
-            int deathCnt = Singleton<T_AchievementMgr>.Instance.getDeathCnt();
-            m_hudController.UpdateDeathCnt(deathCnt);
+            m_hudController.UpdateDeathCnt(Singleton<T_AchievementMgr>.Instance.getDeathCnt());
         }
     }
 

@@ -46,8 +46,7 @@ public class T_ObjectCreatorMgr : Singleton<T_ObjectCreatorMgr>
                 GameObject pPrefab = (GameObject)Resources.Load(m_strStarPath);
                 if (pPrefab == null)
                     return false;
-                Transform spawnPrefab = pPrefab.transform;
-                m_aSpawnPrefab[type] = spawnPrefab;
+                m_aSpawnPrefab[type] = pPrefab.transform;
             }
 
             //创建对象池

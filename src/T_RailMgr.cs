@@ -111,8 +111,7 @@ public class T_RailMgr : Singleton<T_RailMgr>
     {
         if (param == IntPtr.Zero)
         {
-            string eventMsg = "RailCallBack:" + id.ToString() + ", param is null";
-            Debug.logger.Log(eventMsg);
+            Debug.logger.Log("RailCallBack:" + id.ToString() + ", param is null");
             return;
         }
         switch (id)

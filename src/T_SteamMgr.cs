@@ -30,8 +30,7 @@ public class T_SteamMgr : Singleton<T_SteamMgr> {
             }
 
 			m_GameID = new CGameID(SteamUtils.GetAppID());
-            string str = SteamFriends.GetPersonaName();
-			Debug.logger.Log(str);
+            Debug.logger.Log(SteamFriends.GetPersonaName());
 
 
 			// Callbacks must be registered before RequestCurrentStats, otherwise the

@@ -243,8 +243,7 @@ public class T_UIMgr : Singleton<T_UIMgr> {
     {
         // ShowPanel reuses an already open cinematic panel, so a running cinematic is addressed
         // rather than a new one created.
-        UIBaseController controller = ShowPanel("Cinematic");
-        UICinematicController cc = (UICinematicController)controller;
+        UICinematicController cc = (UICinematicController)ShowPanel("Cinematic");
         if(cc != null)
         {
             return cc.showCinematicByID(id, sectionID, bCanInterrupt);
@@ -255,8 +254,7 @@ public class T_UIMgr : Singleton<T_UIMgr> {
     //player interrupt current cinematic
     public bool InterruptCinematic()
     {
-        UIBaseController controller = GetPanel("Cinematic");
-        UICinematicController cc = (UICinematicController)controller;
+        UICinematicController cc = (UICinematicController)GetPanel("Cinematic");
         if (cc != null)
         {
             return cc.interruptCinematic();

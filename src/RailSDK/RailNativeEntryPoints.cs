@@ -486,8 +486,7 @@ namespace RailSDK
         public override ERailResult GetPlayerName(StringBuilder name)
         {
             CheckIfValid();
-            ERailResult result = RailNativeEntryPoints.IRailPlyaer_GetPlayerName(rail_player_, name);
-            return result;
+            return RailNativeEntryPoints.IRailPlyaer_GetPlayerName(rail_player_, name);
         }
 
         /// <summary>

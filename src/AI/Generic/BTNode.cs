@@ -39,11 +39,10 @@ namespace AI.Generic
             {
             }
 
-            Type t = GetType();
             // Only public fields can be filled from arg. Values come in as strings and are parsed
             // for int, float, bool and string fields; numbers are written and read with the
             // invariant culture, the dot decimal of the data files.
-            FieldInfo[] infos = t.GetFields();
+            FieldInfo[] infos = GetType().GetFields();
             foreach (var info in infos)
             {
                 if(args.Keys.Contains(info.Name))
