@@ -30,7 +30,6 @@ enum {
 /* event payloads, laid out as the C# structs (sequential, 4-byte fields) */
 typedef struct { int32_t uResult; } RailEventBase;
 typedef struct { RailEventBase base_event; int32_t state; } RailSystemStateChanged;
-typedef struct { RailEventBase base_event; } RailEventOnlyBase; /* the four other events */
 
 typedef void (*RailEventCallBack)(int32_t event_id, void *param);
 
@@ -642,7 +641,6 @@ void rail_stub_reset(void)
  *   "stat":        name, value = stored value
  *   "achievement": name, value = achieved (0/1), cur_value/unlock_value = progress
  *                  (unlock_value > 0 makes it a progress achievement)
- *   "player":      name = nickname, value = rail id
  *   "initial":     value = 0 makes Initial fail (no client running), 1 succeed
  * A name defined again is updated. Returns 1, or 0 for an unknown kind or a missing name.
  */
@@ -672,9 +670,6 @@ int rail_stub_define(const char *kind, const char *name, int64_t value, uint32_t
 		e->is_process = unlock_value > 0;
 		e->cur_value = cur_value;
 		e->unlock_value = unlock_value;
-	} else if (strcmp(kind, "player") == 0 && name) {
-		copy_name(g_player_name, name, NAME_LEN - 1);
-		g_player_id = (uint64_t)value;
 	} else if (strcmp(kind, "initial") == 0) {
 		g_initial_ok = value != 0;
 	} else {

@@ -33,11 +33,6 @@ namespace PathologicalGames
 			get { return new List<Transform>(m_spawned); }
 		}
 
-		public List<Transform> despawned
-		{
-			get { return new List<Transform>(m_despawned); }
-		}
-
 		public int totalCount
 		{
 			get { return m_spawned.Count + m_despawned.Count; }
@@ -113,7 +108,7 @@ namespace PathologicalGames
 
 		private Transform NewInstance()
 		{
-			GameObject go = (GameObject)Object.Instantiate(prefab.gameObject);
+			GameObject go = Object.Instantiate(prefab.gameObject);
 			go.transform.SetParent(spawnPool.transform, false);
 			return go.transform;
 		}

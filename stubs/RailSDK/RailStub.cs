@@ -38,12 +38,6 @@ namespace RailSDK
 			rail_stub_define("achievement", name, achieved ? 1 : 0, curValue, unlockValue);
 		}
 
-		/// <summary>The signed-in player (GetPlayerName gives at most 15 bytes of the name).</summary>
-		public static void DefinePlayer(string name, ulong railId)
-		{
-			rail_stub_define("player", name, (long)railId, 0, 0);
-		}
-
 		/// <summary>false: Initial fails as with no Rail client running.</summary>
 		public static void SetInitialResult(bool ok)
 		{

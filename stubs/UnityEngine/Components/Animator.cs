@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Animator): keeps the parameters the game sets and the
-// last state played (no state machine); triggers stay set until ResetTrigger. Animation events are
-// host messages.
+// last state played (no state machine); triggers stay set. Animation events are host messages.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,12 +13,9 @@ namespace UnityEngine
 			public Animator owner;
 			public Dictionary<string, bool> bools = new Dictionary<string, bool>();
 			public Dictionary<string, float> floats = new Dictionary<string, float>();
-			public Dictionary<string, int> ints = new Dictionary<string, int>();
 		}
 
 		private Table m_table;
-
-		public float speed = 1f;
 
 		// The state name of the last Play (the stand-in's own record).
 		public string playedState;
@@ -36,7 +32,6 @@ namespace UnityEngine
 					{
 						t.bools = new Dictionary<string, bool>(m_table.bools);
 						t.floats = new Dictionary<string, float>(m_table.floats);
-						t.ints = new Dictionary<string, int>(m_table.ints);
 					}
 					m_table = t;
 				}
@@ -63,18 +58,8 @@ namespace UnityEngine
 			return Params.floats.TryGetValue(name, out v) ? v : 0f;
 		}
 
-		public void SetInteger(string name, int value) { Params.ints[name] = value; }
-
-		public int GetInteger(string name)
-		{
-			int v;
-			return Params.ints.TryGetValue(name, out v) ? v : 0;
-		}
-
 		// A trigger is a bool parameter that a transition would consume.
 		public void SetTrigger(string name) { Params.bools[name] = true; }
-
-		public void ResetTrigger(string name) { Params.bools[name] = false; }
 
 		public void Play(string stateName) { playedState = stateName; }
 	}

@@ -10,8 +10,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
 
@@ -22,21 +20,6 @@ namespace UnityEngine
 		{
 			get { return m_fAspect > 0f ? m_fAspect : (float)Screen.width / (float)Screen.height; }
 			set { m_fAspect = value; }
-		}
-
-		public void ResetAspect() { m_fAspect = 0f; }
-
-		// The camera of the first active object tagged "MainCamera", when it is enabled.
-		public static Camera main
-		{
-			get
-			{
-				GameObject obj = GameObject.FindGameObjectWithTag("MainCamera");
-				if (obj == null)
-					return null;
-				Camera cam = obj.GetComponent<Camera>();
-				return cam != null && cam.enabled ? cam : null;
-			}
 		}
 
 		// Half extents of the view at view depth z.

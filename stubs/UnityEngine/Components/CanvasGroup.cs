@@ -1,10 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine.CanvasGroup): group alpha and input flags.
+// Stand-in for the Unity engine (UnityEngine.CanvasGroup): group alpha.
 namespace UnityEngine
 {
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 }

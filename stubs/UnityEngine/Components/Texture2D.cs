@@ -35,15 +35,6 @@ namespace UnityEngine
 			m_pixels[Index(x, y)] = new Color(Quantize(color.r), Quantize(color.g), Quantize(color.b), Quantize(color.a));
 		}
 
-		// Row by row from the bottom left.
-		public Color[] GetPixels() { return (Color[])m_pixels.Clone(); }
-
-		public void SetPixels(Color[] colors)
-		{
-			for (int i = 0; i < m_pixels.Length; i++)
-				SetPixel(i % m_iWidth, i / m_iWidth, colors[i]);
-		}
-
 		// Uploads to the GPU in Unity; pixels here are already where readers look.
 		public void Apply() { }
 	}

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Standard Assets (UnityStandardAssets.CrossPlatformInput):
 // CrossPlatformInputManager over virtual buttons and axes. The host presses buttons with the
-// Standard Assets' own SetButtonDown/SetButtonUp/SetAxis before a frame; GetButtonDown and
-// GetButtonUp are true during the next frame only (UnityHost.Step clears them at its end).
+// Standard Assets' own SetButtonDown/SetButtonUp/SetAxis before a frame; GetButtonDown is true
+// during the next frame only (UnityHost.Step clears it at its end).
 using System.Collections.Generic;
 
 namespace UnityStandardAssets.CrossPlatformInput
@@ -10,22 +10,15 @@ namespace UnityStandardAssets.CrossPlatformInput
 	{
 		private static HashSet<string> s_held = new HashSet<string>();
 		private static HashSet<string> s_down = new HashSet<string>();
-		private static HashSet<string> s_up = new HashSet<string>();
 		private static Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
 		public static bool GetButton(string name) { return s_held.Contains(name); }
 		public static bool GetButtonDown(string name) { return s_down.Contains(name); }
-		public static bool GetButtonUp(string name) { return s_up.Contains(name); }
 
 		public static float GetAxis(string name)
 		{
 			float value;
 			return s_axes.TryGetValue(name, out value) ? value : 0f;
-		}
-
-		public static float GetAxisRaw(string name)
-		{
-			return GetAxis(name);
 		}
 
 		public static void SetButtonDown(string name)
@@ -37,7 +30,6 @@ namespace UnityStandardAssets.CrossPlatformInput
 		public static void SetButtonUp(string name)
 		{
 			s_held.Remove(name);
-			s_up.Add(name);
 		}
 
 		// The axis keeps its value until set again.
@@ -51,14 +43,12 @@ namespace UnityStandardAssets.CrossPlatformInput
 		internal static void EndFrame()
 		{
 			s_down.Clear();
-			s_up.Clear();
 		}
 
 		internal static void Reset()
 		{
 			s_held.Clear();
 			s_down.Clear();
-			s_up.Clear();
 			s_axes.Clear();
 		}
 	}

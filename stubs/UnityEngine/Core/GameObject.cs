@@ -71,11 +71,6 @@ namespace UnityEngine
 			set { m_layer = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return m_tag == tag;
-		}
-
 		public void SetActive(bool value)
 		{
 			if (m_activeSelf == value)
@@ -168,13 +163,6 @@ namespace UnityEngine
 		{
 			List<T> list = new List<T>();
 			Collect(typeof(T), list, false, false);
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			Collect(type, list, false, false);
 			return list.ToArray();
 		}
 

@@ -1,15 +1,13 @@
 // Stand-in for the Unity engine (UnityEngine): JsonUtility. As Unity's serializer: public fields
 // (and [SerializeField] private ones, inherited ones too) by name; nested [Serializable]
 // classes/structs, arrays and List<T> of those, enums as numbers; keys the type lacks are ignored,
-// fields the JSON lacks keep their value. Parsing/writing by System.Text.Json.
+// fields the JSON lacks keep their value. Parsing by System.Text.Json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -50,22 +48,6 @@ namespace UnityEngine
 					throw new ArgumentException("JSON must represent an object type.");
 				Fill(objectToOverwrite, doc.RootElement);
 			}
-		}
-
-		public static string ToJson(object obj)
-		{
-			return ToJson(obj, false);
-		}
-
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			if (obj == null)
-				return "";
-			MemoryStream stream = new MemoryStream();
-			JsonWriterOptions options = new JsonWriterOptions { Indented = prettyPrint, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-			using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, options))
-				WriteObject(writer, obj, 0);
-			return System.Text.Encoding.UTF8.GetString(stream.ToArray());
 		}
 
 		// ---- Which fields and types
@@ -175,56 +157,6 @@ namespace UnityEngine
 		private static object DefaultOf(Type t)
 		{
 			return t.IsValueType ? Activator.CreateInstance(t) : null;
-		}
-
-		// ---- Writing
-
-		private static void WriteObject(Utf8JsonWriter w, object obj, int depth)
-		{
-			w.WriteStartObject();
-			foreach (FieldInfo f in Fields(obj.GetType()))
-			{
-				w.WritePropertyName(f.Name);
-				WriteValue(w, f.GetValue(obj), f.FieldType, depth + 1);
-			}
-			w.WriteEndObject();
-		}
-
-		private static void WriteValue(Utf8JsonWriter w, object v, Type t, int depth)
-		{
-			if (t == typeof(string))
-				w.WriteStringValue((string)v ?? "");
-			else if (t == typeof(bool))
-				w.WriteBooleanValue((bool)v);
-			else if (t.IsEnum)
-				w.WriteNumberValue(Convert.ToInt64(v));
-			else if (t == typeof(float))
-				w.WriteNumberValue((float)v);
-			else if (t == typeof(double))
-				w.WriteNumberValue((double)v);
-			else if (t == typeof(char))
-				w.WriteStringValue(v.ToString());
-			else if (t.IsPrimitive)
-				w.WriteRawValue(Convert.ToString(v, CultureInfo.InvariantCulture));
-			else if (typeof(Object).IsAssignableFrom(t))
-			{
-				w.WriteStartObject();
-				w.WriteNumber("instanceID", v is Object && (Object)v ? ((Object)v).GetInstanceID() : 0);
-				w.WriteEndObject();
-			}
-			else if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
-			{
-				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-				w.WriteStartArray();
-				if (v != null)
-					foreach (object item in (IEnumerable)v)
-						WriteValue(w, item, et, depth);
-				w.WriteEndArray();
-			}
-			else if (depth > 10)
-				w.WriteNullValue();
-			else
-				WriteObject(w, v ?? Create(t), depth);
 		}
 	}
 }

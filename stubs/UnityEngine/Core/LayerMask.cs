@@ -11,12 +11,6 @@ namespace UnityEngine
 
 		private int m_Mask;
 
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
 		public static implicit operator int(LayerMask mask)
 		{
 			return mask.m_Mask;
@@ -45,18 +39,6 @@ namespace UnityEngine
 				i = s_gameLayers.Count - 1;
 			}
 			return 8 + i;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer >= 0)
-					mask |= 1 << layer;
-			}
-			return mask;
 		}
 
 		internal static void Reset()

@@ -153,17 +153,6 @@ namespace UnityEngine
 			Destroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj)
-				UnityHost.DestroyNow(obj);
-		}
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-			// One scene only: nothing to keep across loads.
-		}
-
 		// ---- Find: components of the type on active scene objects.
 
 		public static T FindObjectOfType<T>() where T : Object

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public static class Physics2D
 	{
-		public const int AllLayers = -1;
 		public const int DefaultRaycastLayers = ~(1 << 2);	// all but "Ignore Raycast"
 
 		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers)

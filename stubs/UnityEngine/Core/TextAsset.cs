@@ -7,15 +7,6 @@ namespace UnityEngine
 	{
 		private byte[] m_bytes;
 
-		public TextAsset() : this("")
-		{
-		}
-
-		public TextAsset(string text)
-		{
-			m_bytes = Encoding.UTF8.GetBytes(text ?? "");
-		}
-
 		internal TextAsset(string name, byte[] bytes)
 		{
 			m_name = name;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Time. UnityHost.Step advances it by
-// UnityHost.FrameTime: time/deltaTime scaled by timeScale, realtimeSinceStartup and
-// unscaledDeltaTime not. Inside FixedUpdate deltaTime is fixedDeltaTime, as in Unity.
+// UnityHost.FrameTime: time/deltaTime scaled by timeScale, realtimeSinceStartup not. Inside
+// FixedUpdate deltaTime is fixedDeltaTime, as in Unity.
 namespace UnityEngine
 {
 	public static class Time
@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal static double s_fixedTime;
 		private static double s_realtime;
 		private static float s_deltaTime;
-		private static float s_unscaledDeltaTime;
 		private static float s_timeScale = 1f;
 		private static int s_frameCount;
 		private static bool s_inFixedStep;
@@ -18,8 +17,6 @@ namespace UnityEngine
 
 		// The last frame's scaled length (0 before the first frame).
 		public static float deltaTime { get { return s_inFixedStep ? fixedDeltaTime : s_deltaTime; } }
-
-		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
 
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -36,7 +33,6 @@ namespace UnityEngine
 		internal static void BeginFrame(float frameTime)
 		{
 			++s_frameCount;
-			s_unscaledDeltaTime = frameTime;
 			s_deltaTime = frameTime * s_timeScale;
 			s_realtime += frameTime;
 			s_time += s_deltaTime;
@@ -60,7 +56,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_time = s_fixedTime = s_realtime = 0;
-			s_deltaTime = s_unscaledDeltaTime = 0f;
+			s_deltaTime = 0f;
 			s_timeScale = 1f;
 			s_frameCount = 0;
 			s_inFixedStep = false;

@@ -49,12 +49,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_localRotation.eulerAngles; }
-			set { m_localRotation = Quaternion.Euler(value); }
-		}
-
 		// Scale in the world (rotations of the parents left out, as Unity's approximation).
 		public Vector3 lossyScale
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Random): one seedable generator for the game.
+// Stand-in for the Unity engine (UnityEngine.Random): one generator for the game.
 using System;
 
 namespace UnityEngine
@@ -6,8 +6,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random m_rng = new System.Random();
-
-		public static void InitState(int seed) { m_rng = new System.Random(seed); }
 
 		// min inclusive, max exclusive; min when max <= min.
 		public static int Range(int min, int max)

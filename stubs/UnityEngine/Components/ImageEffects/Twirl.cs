@@ -6,8 +6,6 @@ namespace UnityStandardAssets.ImageEffects
 {
 	public class Twirl : MonoBehaviour
 	{
-		public Vector2 radius = new Vector2(0.3f, 0.3f);
 		public float angle = 50f;
-		public Vector2 center = new Vector2(0.5f, 0.5f);
 	}
 }
