@@ -133,29 +133,29 @@ public class TriggerDrawBridge : SMComponent, ITriggerTarget {
 	void onDoTrigger(){
 		m_fCurRotation = 0;
 		// Angles are worked in 0 to 360 to match eulerAngles.z.
-		float fCurZ = 0;		// 0~360
+		float fEndAngle = 0;		// 0~360
 		float fCurAngle = transform.eulerAngles.z;
 		m_bCurClockWise = !m_bCurClockWise;
 		m_iCurSignal = m_bCurClockWise ? -1 : 1;
 		
 		//----速度固定的緣故，所以用簡單的方式計算
-		float fTargetAngle = m_bClockwise == m_bCurClockWise ? m_fInitRotation : m_fInitRotation + (m_iInitSignal*m_fRotation);
+		float fStartAngle = m_bClockwise == m_bCurClockWise ? m_fInitRotation : m_fInitRotation + (m_iInitSignal*m_fRotation);
 		
 		if(m_bCurClockWise) {
-			// Start of the turn is the target minus the swing, e.g. target 300 and swing 60 gives
+			// End of the turn is the start minus the swing, e.g. start 300 and swing 60 gives
 			// 240; if that exceeds the current angle the distance wraps through 0.
-			fCurZ = (fTargetAngle-m_fRotation)%360f;
-			if(fCurZ > fCurAngle){
-				m_fNeedTurnAngles = fCurAngle + (360 - fCurZ);
+			fEndAngle = (fStartAngle-m_fRotation)%360f;
+			if(fEndAngle > fCurAngle){
+				m_fNeedTurnAngles = fCurAngle + (360 - fEndAngle);
 			}else{
-				m_fNeedTurnAngles = Mathf.Abs(fCurZ - fCurAngle);
+				m_fNeedTurnAngles = Mathf.Abs(fEndAngle - fCurAngle);
 			}
 		}else{
-			fCurZ = (fTargetAngle+m_fRotation)%360f;
-			if(fCurZ < fCurAngle){
-				m_fNeedTurnAngles = fCurZ + (360 - fCurAngle);
+			fEndAngle = (fStartAngle+m_fRotation)%360f;
+			if(fEndAngle < fCurAngle){
+				m_fNeedTurnAngles = fEndAngle + (360 - fCurAngle);
 			}else{
-				m_fNeedTurnAngles = Mathf.Abs(fCurZ - fCurAngle);
+				m_fNeedTurnAngles = Mathf.Abs(fEndAngle - fCurAngle);
 			}
 		}
 		// Wraps the needed angle to under 360, so an exact full turn becomes 0 and finishes on the
